@@ -1,0 +1,89 @@
+namespace Assets.BelnoFen.GameEngine.Common.VirtualFileSystem
+{
+    using System;
+    using System.IO;
+    using SharpCompress.Archive;
+    using SharpCompress.Archive.Zip;
+
+    public class ZipArchiveDisposeStreamWrapper : Stream
+    {
+        private readonly Stream stream;
+
+        private readonly ZipArchive zipArchive;
+
+        public ZipArchiveDisposeStreamWrapper(Stream stream, ZipArchive zipArchive)
+        {
+            this.stream = stream;
+            this.zipArchive = zipArchive;
+        }
+
+        /// <summary>
+        /// Finalizer releases the archive if the caller never disposes the stream.
+        /// </summary>
+        ~ZipArchiveDisposeStreamWrapper()
+        {
+            this.Dispose();
+        }
+
+        public override bool CanRead => this.stream.CanRead;
+
+        public override bool CanSeek => this.stream.CanSeek;
+
+        public override bool CanWrite => this.stream.CanWrite;
+
+        public bool IsDisposed { get; private set; }
+
+        public override long Length => this.stream.Length;
+
+        public override long Position
+        {
+            get => this.stream.Position;
+            set => this.stream.Position = value;
+        }
+
+        public override void Flush()
+        {
+            this.stream.Flush();
+        }
+
+        public override int Read(byte[] buffer, int offset, int count)
+        {
+            return this.stream.Read(buffer, offset, count);
+        }
+
+        public override long Seek(long offset, SeekOrigin origin)
+        {
+            return this.stream.Seek(offset, origin);
+        }
+
+        public override void SetLength(long value)
+        {
+            this.stream.SetLength(value);
+        }
+
+        public override void Write(byte[] buffer, int offset, int count)
+        {
+            this.stream.Write(buffer, offset, count);
+        }
+
+        /// <summary>
+        /// Closes the entry stream before its archive. The flag makes repeated Dispose calls,
+        /// including one from the finalizer, do nothing.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (this.IsDisposed)
+            {
+                // already disposed
+                return;
+            }
+
+            this.IsDisposed = true;
+            this.stream.Dispose();
+            this.zipArchive.Dispose();
+            base.Dispose(disposing);
+            // Finalization is no longer needed once disposal has run.
+            GC.SuppressFinalize(this);
+        }
+    }
+}

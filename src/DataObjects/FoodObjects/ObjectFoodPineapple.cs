@@ -1,0 +1,18 @@
+using System;
+using Assets.BelnoFen.Scripts.DataObjects.BaseObjects;
+
+namespace Assets.BelnoFen.Scripts.DataObjects.FoodObjects
+{
+    [Serializable]
+    public class ObjectFoodPineapple : BaseFood
+    {
+        /// <summary>
+        /// Same 30 satiety as every fruit; Meat gives 100.
+        /// </summary>
+        public ObjectFoodPineapple()
+        {
+            Name = "Pineapple";
+            SatietyValue = 30f;
+        }
+    }
+}

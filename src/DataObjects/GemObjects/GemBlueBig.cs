@@ -1,0 +1,18 @@
+using System;
+using Assets.BelnoFen.Scripts.DataObjects.BaseObjects;
+
+namespace Assets.BelnoFen.Scripts.DataObjects.GemObjects
+{
+    [Serializable]
+    public class GemBlueBig : BaseGem
+    {
+        /// <summary>
+        /// A big gem is worth three small ones of any colour.
+        /// </summary>
+        public GemBlueBig()
+        {
+            Name = "Blue Big Gem";
+            GemValue = 3;
+        }
+    }
+}

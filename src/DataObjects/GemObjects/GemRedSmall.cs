@@ -1,0 +1,18 @@
+using System;
+using Assets.BelnoFen.Scripts.DataObjects.BaseObjects;
+
+namespace Assets.BelnoFen.Scripts.DataObjects.GemObjects
+{
+    [Serializable]
+    public class GemRedSmall : BaseGem
+    {
+        /// <summary>
+        /// A small gem counts 1, a third of a big one.
+        /// </summary>
+        public GemRedSmall()
+        {
+            Name = "Red Small Gem";
+            GemValue = 1;
+        }
+    }
+}

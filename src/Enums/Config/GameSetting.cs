@@ -1,0 +1,13 @@
+namespace Assets.BelnoFen.Scripts.Enums.Config
+{
+    /// <summary>
+    /// These keys represent a setting key within our configuration file
+    /// </summary>
+    public enum GameSetting
+    {
+        /// <summary>
+        /// Sole key, implicit value 0.
+        /// </summary>
+        Input
+    }
+}

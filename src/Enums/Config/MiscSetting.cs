@@ -1,0 +1,15 @@
+namespace Assets.BelnoFen.Scripts.Enums.Config
+{
+    /// <summary>
+    /// These keys represent a setting key within our configuration file
+    /// </summary>
+    public enum MiscSetting
+    {
+        /// <summary>
+        /// Implicit values 0 and 1 follow declaration order.
+        /// </summary>
+        Language,
+
+        MinLogSeverity
+    }
+}

@@ -1,0 +1,25 @@
+namespace Assets.BelnoFen.Scripts.Enums.Sounds
+{
+    /// <summary>
+    /// A sound enum definition.
+    ///
+    /// The XML loader will get mapped here when initializing the list of different sound resources.
+    /// Whenever the ResourceManager is requested to play or stop a certain sound, it will be searched using these entries.
+    /// </summary>
+    public enum SoundWeapon
+    {
+        // monsters
+        a_ankilo_attack,
+
+        /// <summary>
+        /// Implicit values 0 to 4 in declaration order; inserting an entry renumbers later ones.
+        /// </summary>
+        a_plesio_attack,
+
+        a_raptor_attack,
+
+        a_styrako_attack,
+
+        a_tyrano_attack
+    }
+}

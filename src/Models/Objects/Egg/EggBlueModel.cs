@@ -1,0 +1,12 @@
+using Assets.BelnoFen.Scripts.DataObjects.EggObjects;
+using Assets.BelnoFen.Scripts.Models.BaseModels;
+
+namespace Assets.BelnoFen.Scripts.Models.Objects.Egg
+{
+    /// <summary>
+    /// Binds the blue egg data object to the egg base.
+    /// </summary>
+    public class EggBlueModel : BaseEggModel<ObjectEggBlue>
+    {
+    }
+}

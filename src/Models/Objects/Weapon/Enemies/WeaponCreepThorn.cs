@@ -1,0 +1,13 @@
+using Assets.BelnoFen.Scripts.DataObjects.EnemyWeaponObjects;
+using Assets.BelnoFen.Scripts.Models.BaseModels;
+
+namespace Assets.BelnoFen.Scripts.Models.Objects.Weapon.Enemies
+{
+	/// <summary>
+	/// Enemy weapon whose behaviour comes entirely from BaseEnemyWeaponModel with the CreepThorn
+	/// data object.
+	/// </summary>
+	public class WeaponCreepThorn : BaseEnemyWeaponModel<CreepThorn>
+	{
+	}
+}

@@ -1,0 +1,27 @@
+using System;
+
+namespace Assets.BelnoFen.Scripts.UI.Controls
+{
+    /// <summary>
+    /// Описывает фокусированный и не фокусированный стили текста
+    /// </summary>
+    [Serializable]
+    public struct AtomicTextStyleSet
+    {
+        public AtomicTextStyle ActiveStyle;
+
+        public int FontSize;
+
+        public AtomicTextStyle InactiveStyle;
+
+        public AtomicTextStyleId StyleId;
+
+        /// <summary>
+        /// isSelected means focused: true gives ActiveStyle.
+        /// </summary>
+        public AtomicTextStyle GetCurrentStyle(bool isSelected)
+        {
+            return isSelected ? this.ActiveStyle : this.InactiveStyle;
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using System;
+using Assets.BelnoFen.GameEngine.Common.GenericInput;
+using Assets.BelnoFen.Scripts.Enums;
+using Assets.BelnoFen.Scripts.Helpers;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Assets.BelnoFen.Scripts.UI.Options
+{
+    /// <summary>
+    /// One row of the key-binding list, showing an action with its primary and alternate key.
+    /// </summary>
+    public class InputSettingsEntry : MonoBehaviour
+    {
+        public Action<GameKey> ActionEditPrimaryKey;
+
+        public Action<GameKey> ActionEditSecondaryKey;
+
+        public Text TextKey;
+
+        public Text TextKeyAlt;
+
+        public Text TextTitle;
+
+        private GameKey gameKey;
+
+        private KeyBinding keyBinding;
+
+        public GameKey GameKey
+        {
+            get { return this.gameKey; }
+            // Each setter refreshes the texts, so KeyBinding must be set before the row is shown;
+            // GameKey alone reads a null binding.
+            set
+            {
+                this.gameKey = value;
+                this.Refresh();
+            }
+        }
+
+        public KeyBinding KeyBinding
+        {
+            get { return this.keyBinding; }
+            set
+            {
+                this.keyBinding = value;
+                this.Refresh();
+            }
+        }
+
+        public void OnEditPrimaryKey()
+        {
+            this.ActionEditPrimaryKey(this.gameKey);
+        }
+
+        public void OnEditSecondaryKey()
+        {
+            this.ActionEditSecondaryKey(this.gameKey);
+        }
+
+        private string GetKeyTitle(KeyCode? key)
+        {
+            return key == null ? "<none>" : key.Value.ToString();
+        }
+
+        private void Refresh()
+        {
+            this.TextTitle.text = this.gameKey.GetLocalized();
+            this.TextKey.text = this.GetKeyTitle(this.KeyBinding.Key);
+            this.TextKeyAlt.text = this.GetKeyTitle(this.KeyBinding.AltKey);
+        }
+    }
+}

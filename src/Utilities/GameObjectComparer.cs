@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Assets.BelnoFen.Scripts.Utilities
+{
+    public class GameObjectComparer : IComparer<GameObject>
+    {
+        public static readonly GameObjectComparer Instance = new GameObjectComparer();
+
+        /// <summary>
+        /// Orders by name with the culture-aware string compare; throws on a null argument.
+        /// </summary>
+        public int Compare(GameObject x, GameObject y)
+        {
+            return x.name.CompareTo(y.name);
+        }
+    }
+}
