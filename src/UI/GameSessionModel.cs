@@ -1,9 +1,7 @@
 namespace Assets.BelnoFen.Scripts.UI
 {
     using Assets.BelnoFen.GameEngine.Common.Extensions;
-    using Assets.BelnoFen.GameEngine.Common.Unity.Serialization;
     using Assets.BelnoFen.Scripts.DataObjects;
-    using Assets.BelnoFen.Scripts.Information;
     using Assets.BelnoFen.Scripts.Interfaces;
     using Assets.BelnoFen.Scripts.Models;
     using Assets.BelnoFen.Scripts.Models.Player;

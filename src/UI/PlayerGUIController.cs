@@ -2,7 +2,6 @@ using System.Collections;
 using Assets.BelnoFen.GameEngine.Common.Logging;
 using Assets.BelnoFen.GameEngine.Common.Unity.Extensions;
 using Assets.BelnoFen.GameEngine.Common.Unity.MonoBehaviours;
-using Assets.BelnoFen.GameEngine.Common.Unity.MonoBehaviours.Utilities;
 using Assets.BelnoFen.Scripts.DataObjects;
 using Assets.BelnoFen.Scripts.Interfaces;
 using Assets.BelnoFen.Scripts.Utilities;

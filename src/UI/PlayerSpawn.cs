@@ -85,7 +85,7 @@ namespace Assets.BelnoFen.Scripts.UI {
             mount.layer = playerModel.gameObject.layer;
             mount.GetComponent<Renderer>().sortingLayerName =
                 playerModel.gameObject.GetComponent<Renderer>().sortingLayerName;
-            CameraMovementController cameraMovMnt = Camera.main.GetComponent<CameraMovementController>();
+            CameraMovementController cameraMovMnt = UnityEngine.Camera.main.GetComponent<CameraMovementController>();
             cameraMovMnt.Target = mount.transform;
 
             GameSessionModel.MountModel = mount.GetComponent<MountModel>();

@@ -1,9 +1,6 @@
 using System;
 using System.IO;
 using Assets.BelnoFen.GameEngine.Common.Helpers;
-using Assets.BelnoFen.Scripts.Builders;
-using Assets.BelnoFen.Scripts.Builders.Player.Mounts;
-using Assets.BelnoFen.Scripts.Builders.Player.Weapons;
 using Assets.BelnoFen.Scripts.DataObjects;
 using Assets.BelnoFen.Scripts.Models.Player.Mounts;
 using Assets.BelnoFen.Scripts.UI.Controls;

@@ -3,7 +3,6 @@ using System.Collections;
 using Assets.BelnoFen.GameEngine.Common.Unity.Threading;
 using Assets.BelnoFen.Scripts.Enums;
 using Assets.BelnoFen.Scripts.Helpers;
-using Assets.BelnoFen.Scripts.Models.Platform;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using Assets.BelnoFen.Scripts.Extensions;
 using UnityEngine;
-using Client =  Assets.BelnoFen.Scripts.Controllers.Client;
 
 namespace Assets.BelnoFen.Scripts.UI
 {

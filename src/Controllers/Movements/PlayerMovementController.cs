@@ -121,7 +121,7 @@ namespace Assets.BelnoFen.Scripts.Controllers.Movements
             }
 
             // A dead player counts as not moving whatever keys are held.
-            isMoving = direction != 0 && !player.AbstractCharacterPlayerModel.IsDead;
+            isMoving = direction != 0 && !player.AbstractBaseCharacterModel.IsDead;
             environmentMovementController.Move(this);
         }
 

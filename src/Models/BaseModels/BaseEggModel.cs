@@ -53,7 +53,7 @@ namespace Assets.BelnoFen.Scripts.Models.BaseModels
                 this.gameObject.GetComponent<Renderer>().sortingLayerName;
 
             // The camera then follows the mount instead of the hidden player.
-            Camera.main.GetComponent<CameraMovementController>().Target = mount.transform;
+            UnityEngine.Camera.main.GetComponent<CameraMovementController>().Target = mount.transform;
 
             // MountModel must be set before the weapon, item and GUI updates below read it.
             GameSessionModel.MountModel = mount.GetComponent<MountModel>();

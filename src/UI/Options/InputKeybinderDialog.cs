@@ -4,7 +4,6 @@ using System.Linq;
 using Assets.BelnoFen.GameEngine.Common;
 using Assets.BelnoFen.GameEngine.Common.Extensions;
 using Assets.BelnoFen.GameEngine.Common.GenericInput;
-using Assets.BelnoFen.GameEngine.Common.Unity.Bridge;
 using Assets.BelnoFen.Scripts.Enums;
 using Assets.BelnoFen.Scripts.Helpers;
 using Assets.BelnoFen.Scripts.Input;

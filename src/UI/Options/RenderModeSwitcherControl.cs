@@ -1,4 +1,3 @@
-using Assets.BelnoFen.GameEngine.Common.Unity.LanguageSelection;
 using Assets.BelnoFen.Scripts.Enums;
 using Assets.BelnoFen.Scripts.Helpers;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using System.Collections;
 
-using Assets.BelnoFen.Scripts.Controllers.Enemies;
 
 using UnityEngine;
 

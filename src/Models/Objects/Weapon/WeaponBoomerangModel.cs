@@ -1,5 +1,6 @@
 using Assets.BelnoFen.GameEngine.Common.Unity.MonoBehaviours;
 using Assets.BelnoFen.Scripts.DataObjects.WeaponObjects;
+using Assets.BelnoFen.Scripts.Interfaces;
 using Assets.BelnoFen.Scripts.Models.BaseModels;
 using Assets.BelnoFen.Scripts.Models.Player.Mounts;
 using Assets.BelnoFen.Scripts.Models.Player;
@@ -50,9 +51,8 @@ namespace Assets.BelnoFen.Scripts.Models.Objects.Weapon
 				this.projectile.gameObject.layer = 12;
 				this.projectile.GetComponent<BaseWeaponModel>().AbstractWeaponDataObject.IsPicked = true;
 				this.projectileStartPosition = this.projectile.position;
-				// The end point is always 10 units to the right and 0.2 up, whatever the facing
-				// direction.
-				this.projectileEndPosition = new Vector3(this.projectile.position.x + 10f, this.projectile.position.y + 0.2f);
+				// The end point is 10 units in the facing direction and 0.2 up.
+				this.projectileEndPosition = new Vector3(this.projectile.position.x + 10f * direction, this.projectile.position.y + 0.2f);
 			    projectilesCounter++;
 			}
 		}
@@ -87,12 +87,10 @@ namespace Assets.BelnoFen.Scripts.Models.Objects.Weapon
 			{
 				var fromPlayerToProjectileVector = projectile.position - player.transform.position;
                 fromPlayerToProjectileVector = fromPlayerToProjectileVector.normalized;
-                // The sign is flipped against the player side so that, combined with the
-                // player-to-projectile vector, the step moves the boomerang back toward the
-                // player.
-                direction = projectile.transform.position.x < player.transform.position.x ? 1 : -1;
+                // Stepping against the player-to-projectile vector brings the boomerang back
+                // toward the player from either side.
                 projectile.rotation = projectile.rotation * Quaternion.AngleAxis(720 * Time.deltaTime, Vector3.forward);
-                projectile.position += fromPlayerToProjectileVector * direction * ProjectilesSpeed * Time.deltaTime;
+                projectile.position -= fromPlayerToProjectileVector * ProjectilesSpeed * Time.deltaTime;
 			}
 
 			// Exact Vector3 equality; Slerp reaches the end point once fracComplete is clamped at

@@ -3,6 +3,7 @@ using Assets.BelnoFen.GameEngine.Common.Unity.Audio;
 using Assets.BelnoFen.Scripts.Controllers.Objects;
 using Assets.BelnoFen.Scripts.DataObjects.WeaponObjects;
 using Assets.BelnoFen.Scripts.Enums.Sounds;
+using Assets.BelnoFen.Scripts.Interfaces;
 using Assets.BelnoFen.Scripts.Models.BaseModels;
 using Assets.BelnoFen.Scripts.Models.Player.Mounts;
 using Assets.BelnoFen.Scripts.UI;

@@ -118,7 +118,7 @@ namespace Assets.BelnoFen.Scripts.Models.Player.Mounts
                 PlayerGUIController.Instance.Player = player;
                 PlayerGUIController.Instance.SetHealthBarStyle();
                 PlayerGUIController.Instance.SetDefaultMountWeaponIcon();
-                Camera.main.GetComponent<CameraMovementController>().Target = playerModel.transform;
+                UnityEngine.Camera.main.GetComponent<CameraMovementController>().Target = playerModel.transform;
 
                 // Removes the mount from the session before it is destroyed.
                 GameSessionModel.RemoveItem(this);

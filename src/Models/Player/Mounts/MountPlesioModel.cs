@@ -1,9 +1,7 @@
 using Assets.BelnoFen.GameEngine.Common.Unity.Audio;
 using Assets.BelnoFen.GameEngine.Common.Unity.MonoBehaviours;
-using Assets.BelnoFen.GameEngine.Common.Unity.Physics;
 using Assets.BelnoFen.Scripts.Enums.Sounds;
 using Assets.BelnoFen.Scripts.Input;
-using Assets.BelnoFen.Scripts.Models.Interactive;
 using Assets.BelnoFen.Scripts.Models.Player.Mounts;
 using Assets.BelnoFen.Scripts.Models.Objects.Weapon;
 using UnityEngine;

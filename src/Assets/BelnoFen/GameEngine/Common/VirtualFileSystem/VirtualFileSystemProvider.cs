@@ -6,13 +6,11 @@ namespace Assets.BelnoFen.GameEngine.Common.VirtualFileSystem
     using System.Linq;
     using System.Text;
     using System.Text.RegularExpressions;
-    using global::BelnoFen.GameEngine.Common.Extensions;
     using Assets.BelnoFen.GameEngine.Common.Extensions;
     using Assets.BelnoFen.GameEngine.Common.Logging;
-    using Assets.BelnoFen.GameEngine.Common.Utils;
-    using Assets.BelnoFen.Scripts.Global;
-    using SharpCompress.Archive;
-    using SharpCompress.Archive.Zip;
+    using static Assets.BelnoFen.Scripts.Global;
+    using SharpCompress.Archives;
+    using SharpCompress.Archives.Zip;
 
     /// <summary>
     /// Read-only view over one core zip package and zero or more mod zip packages, merged into one

@@ -2,8 +2,8 @@ namespace Assets.BelnoFen.GameEngine.Common.VirtualFileSystem
 {
     using System;
     using System.IO;
-    using SharpCompress.Archive;
-    using SharpCompress.Archive.Zip;
+    using SharpCompress.Archives;
+    using SharpCompress.Archives.Zip;
 
     public class ZipArchiveDisposeStreamWrapper : Stream
     {

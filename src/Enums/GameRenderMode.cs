@@ -1,0 +1,14 @@
+namespace Assets.BelnoFen.Scripts.Enums
+{
+    /// <summary>
+    /// Values stay contiguous from 0: the switcher control walks every int between the smallest and largest value.
+    /// </summary>
+    public enum GameRenderMode
+    {
+        Normal,
+
+        Stretched,
+
+        Blurred
+    }
+}
