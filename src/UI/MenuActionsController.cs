@@ -153,9 +153,10 @@ namespace Assets.BelnoFen.Scripts.UI
             previousMenuIndex = 0;
             GameSessionModel.GameSlotId = slotId;
             // Set GameSlotId before Load, so the right slot is read.
-            SaveGameUtility.Load();
-            // CloseAllMenu has already unpaused the game, so the map scene starts unpaused.
-            Application.LoadLevel("Map");
+            // CloseAllMenu has already unpaused the game, so the map scene starts unpaused; a
+            // corrupted save stays here to show its box.
+            if (SaveGameUtility.Load())
+                Application.LoadLevel("Map");
         }
 
         public void StartSpeedRunMode()

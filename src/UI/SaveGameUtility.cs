@@ -33,24 +33,27 @@ namespace Assets.BelnoFen.Scripts.UI {
         }
 
         /// <summary>
-        /// An empty slot starts fresh through Reset rather than reading a file.
+        /// An empty slot starts fresh through Reset rather than reading a file. False for a
+        /// corrupted save, after showing the box that leads back to the main menu.
         /// </summary>
-        public static void Load() {
+        public static bool Load() {
             if (!IsSaveExists(GameSessionModel.GameSlotId)) {
                 SaveGameDataContainer.Reset();
-                return;
+                return true;
             }
 
             try {
 
                 SaveLoadGameObserver.LoadSavedGameData(GetSaveFilePath(GameSessionModel.GameSlotId));
+                return true;
             }
             catch (Exception) {
                 const bool HideCancelButton = true;
                 AtomicMessagebox msgBox = AtomicMessagebox.ShowMessage(Localizer.Get(Enums.UILocalizationKeys.StartGameMenu_DialogSaveCorrupted_Text),
-                    () => { Application.LoadLevel("MainMenu"); }, () => { },
+                    () => { Application.LoadLevel("MainMenu"); }, null,
                     Localizer.Get(Enums.UILocalizationKeys.Button_Yes), null, HideCancelButton);
                 msgBox.DisableScrolling();
+                return false;
             }
         }
 

@@ -1,0 +1,442 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Assets.BelnoFen.GameEngine.Common.Helpers;
+using Assets.BelnoFen.Scripts.Audio;
+using Assets.BelnoFen.Scripts.DataObjects;
+using Assets.BelnoFen.Scripts.Enums;
+using Assets.BelnoFen.Scripts.UI;
+using Assets.BelnoFen.Scripts.UI.Controls;
+using Assets.BelnoFen.Scripts.UI.Localization;
+using Assets.BelnoFen.Scripts.UI.StartGameMenu;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The main menu scene: its menus, save slots, extras, message boxes, focus and the scene fade.
+    /// </summary>
+    public class MenuTests : GameTest
+    {
+        [Fact]
+        public void MainMenuOpensWithMusicAndFocusAndItsButtonsSwitchMenus()
+        {
+            var controller = this.BuildMainMenu();
+            var menus = controller.MenuObjects;
+
+            Assert.Equal(new[] { true, false, false, false }, menus.Select(m => m.activeSelf));
+            Assert.Contains(UnityHost.PlayedSounds, s => s.Loop && s.Source.gameObject == DinocideMusicManager.Instance.gameObject);
+            UnityHost.Frame();
+            Assert.True(IsFocused(menus[0].GetComponentInChildren<Button>()));
+
+            controller.ShowOptionsMenu();
+            Assert.Same(menus[1].GetComponentInChildren<Slider>().gameObject, EventSystem.current.currentSelectedGameObject);
+            File.Delete(this.SettingsFile);
+            menus[1].GetComponentsInChildren<Button>().Last().onClick.Invoke();
+            Assert.True(File.Exists(this.SettingsFile));
+            Assert.True(menus[0].activeSelf && !menus[1].activeSelf);
+
+            controller.ShowExtrasMenu();
+            Assert.True(menus[2].activeSelf && !menus[0].activeSelf);
+            File.Delete(this.SettingsFile);
+            Tap(KeyCode.C);
+            Assert.True(menus[0].activeSelf && !menus[2].activeSelf);
+            Assert.False(File.Exists(this.SettingsFile));
+
+            controller.ShowStartGameMenu();
+            Assert.True(menus[3].activeSelf && !menus[0].activeSelf);
+            controller.QuitGame();
+            Assert.True(UnityHost.QuitRequested);
+        }
+
+        [Fact]
+        public void FreeSlotOffersNewGameWhichAfterTheNoticeLoadsTheMapWithFreshProgress()
+        {
+            var controller = this.BuildMainMenu();
+            WriteSave();
+            // Progress of another game still in memory.
+            SaveGameDataContainer.CurrentNodeId = 7;
+            var slots = OpenSlots(controller);
+
+            Assert.Equal(new[] { false, false, true }, Buttons(slots[0]).Select(b => b.gameObject.activeSelf));
+            Assert.Equal(new[] { true, true, false }, Buttons(slots[1]).Select(b => b.gameObject.activeSelf));
+            Assert.Same(slots[0].ButtonNewGameControl.gameObject, EventSystem.current.currentSelectedGameObject);
+            Assert.True(slots[0].SelectorControl.enabled && !slots[1].SelectorControl.enabled);
+
+            slots[0].OnStartGame();
+            var notice = Box();
+            Assert.Equal("OK", Label(notice.PositiveButtonControl));
+            Assert.Equal("MainMenu", Application.loadedLevelName);
+            notice.ExecutePositiveAction();
+
+            Assert.Equal("Map", Application.loadedLevelName);
+            Assert.Equal(0, GameSessionModel.GameSlotId);
+            Assert.Equal(2, SaveGameDataContainer.CurrentNodeId);
+            Assert.Equal(1f, Time.timeScale);
+        }
+
+        [Fact]
+        public void ContinueOnAUsedSlotLoadsTheMapWithItsProgress()
+        {
+            var controller = this.BuildMainMenu();
+            WriteSave();
+            var slots = OpenSlots(controller);
+
+            slots[1].OnStartGame();
+            Box().ExecutePositiveAction();
+
+            Assert.Equal("Map", Application.loadedLevelName);
+            Assert.Equal(1, GameSessionModel.GameSlotId);
+            Assert.Equal(5, SaveGameDataContainer.CurrentNodeId);
+            Assert.Equal(3, SaveGameDataContainer.Weapons["Arrow"]);
+        }
+
+        [Fact]
+        public void DeleteAsksThenRemovesTheSaveAndRefreshesTheSlots()
+        {
+            var controller = this.BuildMainMenu();
+            WriteSave();
+            var slots = OpenSlots(controller);
+
+            slots[1].OnDeleteGame();
+            var question = Box();
+            Assert.Equal("Delete this saved game?", question.Text);
+            Assert.Equal(new[] { "Yes", "No" }, new[] { Label(question.PositiveButtonControl), Label(question.NegativeButtonControl) });
+            question.ExecuteNegativeAction();
+            Assert.True(SaveGameUtility.IsSaveExists(1));
+
+            slots[1].OnDeleteGame();
+            Box().ExecutePositiveAction();
+
+            Assert.False(SaveGameUtility.IsSaveExists(1));
+            Assert.Equal(new[] { false, false, true }, Buttons(slots[1]).Select(b => b.gameObject.activeSelf));
+        }
+
+        [Fact]
+        public void JumpOnTheDeleteQuestionClosesItKeepingTheSaveAndTheSlots()
+        {
+            var controller = this.BuildMainMenu();
+            WriteSave();
+            var slots = OpenSlots(controller);
+
+            slots[1].OnDeleteGame();
+            UnityHost.Frame();
+            Tap(KeyCode.C);
+
+            Assert.Empty(Object.FindObjectsOfType<AtomicMessagebox>());
+            Assert.True(SaveGameUtility.IsSaveExists(1));
+            Assert.True(controller.MenuObjects[3].activeSelf);
+        }
+
+        [Fact]
+        public void CorruptSaveShowsTheCorruptedSaveMessageWhoseOnlyButtonReturnsToTheMainMenu()
+        {
+            var controller = this.BuildMainMenu();
+            var saves = PathHelper.GetAbsolutePathAtDynamicData("Saves");
+            Directory.CreateDirectory(saves);
+            File.WriteAllText(Path.Combine(saves, "save0.sav"), "<root><current_node_id>4</current_node_id></root>");
+            var slots = OpenSlots(controller);
+
+            slots[0].OnStartGame();
+            Box().ExecutePositiveAction();
+            var box = Box();
+
+            Assert.Equal("This saved game is damaged and cannot be loaded. Return to the main menu?", box.Text);
+            Assert.Equal("MainMenu", Application.loadedLevelName);
+            Assert.False(box.NegativeButtonControl.gameObject.activeSelf);
+            box.ExecutePositiveAction();
+            Assert.Equal("MainMenu", Application.loadedLevelName);
+            Assert.True(controller == null);
+        }
+
+        [Fact]
+        public void SavedProgressReadsBackEqualAndLeavesNoTempFile()
+        {
+            this.StartGame();
+            GameSessionModel.GameSlotId = 2;
+            // The save below replaces an existing one.
+            SaveGameUtility.Save();
+            SaveGameDataContainer.CurrentNodeId = 6;
+            SaveGameDataContainer.LevelIsFinished = true;
+            SaveGameDataContainer.CompletedLevelsArray = new List<int> { 1, 3 };
+            SaveGameDataContainer.Weapons = new Dictionary<string, int> { { "Stone", 999 }, { "Arrow", 2 } };
+            SaveGameDataContainer.Mounts = new Dictionary<string, int> { { "Raptor", 1 } };
+            SaveGameDataContainer.Gems = 12;
+            SaveGameUtility.Save();
+            SaveGameDataContainer.Reset();
+
+            Assert.True(SaveGameUtility.Load());
+
+            Assert.Equal(6, SaveGameDataContainer.CurrentNodeId);
+            Assert.True(SaveGameDataContainer.LevelIsFinished);
+            Assert.Equal(new[] { 1, 3 }, SaveGameDataContainer.CompletedLevelsArray);
+            Assert.Equal(new Dictionary<string, int> { { "Stone", 999 }, { "Arrow", 2 } }, SaveGameDataContainer.Weapons);
+            Assert.Equal(new Dictionary<string, int> { { "Raptor", 1 } }, SaveGameDataContainer.Mounts);
+            Assert.Equal(12, SaveGameDataContainer.Gems);
+            Assert.Equal(new[] { "save2.sav" }, Directory.GetFiles(PathHelper.GetAbsolutePathAtDynamicData("Saves")).Select(Path.GetFileName));
+        }
+
+        [Fact]
+        public void FreshProgressSavedAtOnceLoadsBackEmpty()
+        {
+            this.StartGame();
+            SaveGameUtility.Save();
+            SaveGameDataContainer.CompletedLevelsArray.Add(1);
+            SaveGameDataContainer.Weapons["Arrow"] = 1;
+
+            Assert.True(SaveGameUtility.Load());
+
+            Assert.Empty(SaveGameDataContainer.CompletedLevelsArray);
+            Assert.Empty(SaveGameDataContainer.Weapons);
+            Assert.Equal(2, SaveGameDataContainer.CurrentNodeId);
+        }
+
+        [Fact]
+        public void ExtrasOpenCreditsInABoxAndTheLanguageLinksAndSpeedRunShowsItsNotice()
+        {
+            var controller = this.BuildMainMenu();
+            var extras = controller.MenuObjects[2].AddComponent<ExtrasMenuController>();
+
+            extras.OpenCredits();
+            UnityHost.Frame();
+            var credits = Box();
+            Assert.Equal(GetStatic(typeof(ExtrasMenuController), "CreditsText"), credits.Text);
+            Assert.Equal((int)AtomicTextStyleId.Credits, credits.TextControl.fontSize);
+            Assert.Equal("Close", Label(credits.PositiveButtonControl));
+            Assert.False(credits.NegativeButtonControl.gameObject.activeSelf);
+            credits.ExecutePositiveAction();
+
+            extras.OpenDevelopersBlogWebsite();
+            extras.OpenGameWebsite();
+            Assert.Equal(new[] { "https://example.com/blog", "https://example.com/" }, UnityHost.OpenedUrls);
+
+            controller.StartSpeedRunMode();
+            var notice = Box();
+            Assert.StartsWith("Speedrun mode is available in the full version", notice.Text);
+            Assert.Equal("OK", Label(notice.PositiveButtonControl));
+        }
+
+        [Fact]
+        public void MessageboxShowsItsTextAndButtonsAndJumpTakesTheNegativeActionOrTheOnlyOne()
+        {
+            this.StartGame();
+            this.BuildUiScene();
+            var taken = new List<string>();
+
+            var box = AtomicMessagebox.ShowMessage("Sure?", () => taken.Add("yes"), () => taken.Add("no"), "Yes", "No");
+            Assert.Equal("Sure?", box.Text);
+            Assert.Equal(new[] { "Yes", "No" }, new[] { Label(box.PositiveButtonControl), Label(box.NegativeButtonControl) });
+            Assert.Same(box.PositiveButtonControl.gameObject, EventSystem.current.currentSelectedGameObject);
+            UnityHost.Frame();
+            Tap(KeyCode.C);
+            Assert.Equal(new[] { "no" }, taken);
+            Assert.Empty(Object.FindObjectsOfType<AtomicMessagebox>());
+
+            box = AtomicMessagebox.ShowMessage("Done", () => taken.Add("ok"));
+            UnityHost.Frame();
+            Assert.Equal("OK", Label(box.PositiveButtonControl));
+            Assert.False(box.NegativeButtonControl.gameObject.activeSelf);
+            Tap(KeyCode.C);
+            Assert.Equal(new[] { "no", "ok" }, taken);
+        }
+
+        [Fact]
+        public void UpAndDownScrollALongTextAndTheArrowsStepTheBar()
+        {
+            this.StartGame();
+            this.BuildUiScene();
+            var bar = AtomicMessagebox.ShowMessage(string.Concat(Enumerable.Repeat("A long line.\n", 40))).ControlScrollbar;
+            UnityHost.Frame();
+
+            UnityHost.Press(KeyCode.S);
+            UnityHost.Frames(2);
+            UnityHost.Release(KeyCode.S);
+            Assert.Equal(0.84f, bar.value, 3);
+            UnityHost.Press(KeyCode.W);
+            UnityHost.Frame();
+            UnityHost.Release(KeyCode.W);
+            Assert.Equal(0.92f, bar.value, 3);
+
+            bar.GetComponent<AtomicScrollbar>().ScrollDown();
+            Assert.Equal(0.82f, bar.value, 3);
+            Assert.True(UnityHost.PlayedSounds.Last().OneShot);
+        }
+
+        [Fact]
+        public void FocusManagerMarksTheSelectionFocusedAndSelectsTheLastOneAgainWhenItIsLost()
+        {
+            this.StartGame();
+            this.BuildUiScene();
+            var first = MakeButton(null, "First");
+            var second = MakeButton(null, "Second");
+
+            FocusManager.Focus(first);
+            UnityHost.Frame();
+            Assert.True(IsFocused(first));
+            FocusManager.Focus(second);
+            UnityHost.Frame();
+            Assert.True(IsFocused(second) && !IsFocused(first));
+
+            Object.Destroy(second.gameObject);
+            UnityHost.Frames(2);
+
+            Assert.Same(first.gameObject, EventSystem.current.currentSelectedGameObject);
+            Assert.True(IsFocused(first));
+        }
+
+        [Fact]
+        public void AfterALevelLoadsTheScreenFadesIn()
+        {
+            this.StartGame();
+            Application.LoadLevel("Map");
+            new GameObject("Fade").AddComponent<SceneFadeController>().fadeTexture2D = new Texture2D();
+
+            UnityHost.Frame();
+            Assert.InRange(GUI.color.a, 0.9f, 0.999f);
+            UnityHost.Seconds(1.3f);
+            Assert.Equal(0f, GUI.color.a);
+        }
+
+        private static void Tap(KeyCode key)
+        {
+            UnityHost.Press(key);
+            UnityHost.Frame();
+            UnityHost.Release(key);
+        }
+
+        private static AtomicMessagebox Box()
+        {
+            return Object.FindObjectsOfType<AtomicMessagebox>().Single();
+        }
+
+        private static string Label(Button button)
+        {
+            return button.GetComponentInChildren<Text>().text;
+        }
+
+        private static bool IsFocused(Button button)
+        {
+            return button.GetComponentInChildren<AtomicText>().IsFocused;
+        }
+
+        private static Button[] Buttons(SlotControl slot)
+        {
+            return new[] { slot.ButtonContinueControl, slot.ButtonDeleteGameControl, slot.ButtonNewGameControl };
+        }
+
+        /// <summary>Saves node 5 with three arrows in slot 1; the progress in memory is fresh again after.</summary>
+        private static void WriteSave()
+        {
+            GameSessionModel.GameSlotId = 1;
+            SaveGameDataContainer.CurrentNodeId = 5;
+            SaveGameDataContainer.Weapons["Arrow"] = 3;
+            SaveGameUtility.Save();
+            SaveGameDataContainer.Reset();
+            GameSessionModel.GameSlotId = 0;
+        }
+
+        /// <summary>Opens the start-game menu and lets its slot list build the three slots.</summary>
+        private static SlotControl[] OpenSlots(MenuActionsController controller)
+        {
+            controller.ShowStartGameMenu();
+            UnityHost.Frames(2);
+            return Object.FindObjectsOfType<SlotControl>().OrderBy(s => s.SlotId).ToArray();
+        }
+
+        /// <summary>
+        /// The MainMenu scene: the UI singletons, the save manager and MenuActionsController with
+        /// its four menus (main, options with a slider, extras, start game with the slot list),
+        /// after the frame that runs its Start.
+        /// </summary>
+        private MenuActionsController BuildMainMenu()
+        {
+            this.StartGame();
+            Application.LoadLevel("MainMenu");
+            this.BuildUiScene();
+            new GameObject("SaveGameManager").AddComponent<SaveGameManager>();
+            var root = new GameObject("MenuActions");
+            root.SetActive(false);
+            var controller = root.AddComponent<MenuActionsController>();
+            controller.MenuObjects = new[] { "Main", "Options", "Extras", "StartGame" }.Select(
+                name =>
+                {
+                    var menu = new GameObject(name);
+                    menu.SetActive(false);
+                    MakeButton(menu.transform, name + "First");
+                    MakeButton(menu.transform, name + "Return");
+                    return menu;
+                }).ToArray();
+            Child(controller.MenuObjects[1].transform, "Volume").AddComponent<Slider>().gameObject.AddComponent<AtomicGenericFocusableControl>();
+
+            var slots = Child(controller.MenuObjects[3].transform, "Slots").AddComponent<SlotsListControl>();
+            slots.MenuActionsController = controller;
+            slots.SlotFreeSprites = new[] { new Sprite(), new Sprite(), new Sprite() };
+            slots.SlotUsedSprites = new[] { new Sprite(), new Sprite(), new Sprite() };
+            var slot = slots.SlotControlPrefab = UnityHost.NewPrefab("Slot").AddComponent<SlotControl>();
+            slot.IconControl = Child(slot.transform, "Icon").AddComponent<Image>();
+            slot.SelectorControl = Child(slot.transform, "Selector").AddComponent<Image>();
+            slot.ButtonContinueControl = MakeButton(slot.transform, "Continue");
+            slot.ButtonDeleteGameControl = MakeButton(slot.transform, "Delete");
+            slot.ButtonNewGameControl = MakeButton(slot.transform, "NewGame");
+
+            root.SetActive(true);
+            UnityHost.Frame();
+            return controller;
+        }
+
+        /// <summary>
+        /// A UI scene's singletons, once the game has started: EventSystem, FocusManager, text
+        /// styles (each style's font size is its id) and ControlsPrefabs with a message box prefab.
+        /// </summary>
+        private void BuildUiScene()
+        {
+            new GameObject("EventSystem").AddComponent<EventSystem>();
+            new GameObject("FocusManager").AddComponent<FocusManager>();
+            var styles = new GameObject("TextStyles");
+            styles.SetActive(false);
+            var stylesManager = styles.AddComponent<AtomicTextStylesManager>();
+            stylesManager.FontStyles = new[] { new AtomicFontStyleSet { Font = new Font() } };
+            stylesManager.Styles = Enum.GetValues(typeof(AtomicTextStyleId)).Cast<AtomicTextStyleId>()
+                .Select(id => new AtomicTextStyleSet { StyleId = id, FontSize = (int)id }).ToArray();
+            styles.SetActive(true);
+
+            var box = UnityHost.NewPrefab("Messagebox").AddComponent<AtomicMessagebox>();
+            box.ControlScrollRect = Child(box.transform, "Scroll").AddComponent<ScrollRect>();
+            box.TextControl = MakeLabel(box.ControlScrollRect.transform);
+            box.ControlScrollRect.content = box.TextControl.rectTransform;
+            box.ControlScrollbar = Child(box.transform, "Scrollbar").AddComponent<AtomicScrollbar>().GetComponent<Scrollbar>();
+            box.ControlScrollbar.value = 1f;
+            box.ControlScrollRect.verticalScrollbar = box.ControlScrollbar;
+            box.PositiveButtonControl = MakeButton(box.transform, "Positive");
+            box.NegativeButtonControl = MakeButton(box.transform, "Negative", UILocalizationKeys.Button_No);
+            new GameObject("ControlsPrefabs").AddComponent<ControlsPrefabs>().MessageboxPrefab = box;
+        }
+
+        /// <summary>A button whose label is a localized, focusable AtomicText.</summary>
+        private static Button MakeButton(Transform parent, string name, UILocalizationKeys key = UILocalizationKeys.Button_OK)
+        {
+            var button = Child(parent, name).AddComponent<Button>();
+            MakeLabel(button.transform).gameObject.AddComponent<AtomicLocalizeText>().Key = key;
+            return button;
+        }
+
+        private static Text MakeLabel(Transform parent)
+        {
+            var text = Child(parent, "Label").AddComponent<Text>();
+            text.gameObject.AddComponent<AtomicText>();
+            return text;
+        }
+
+        private static GameObject Child(Transform parent, string name)
+        {
+            var child = new GameObject(name);
+            child.transform.SetParent(parent, false);
+            return child;
+        }
+    }
+}
