@@ -155,6 +155,8 @@ namespace Game.Tests
             UnityHost.Collide(Thing<EffectBumpController>().gameObject, player.gameObject, -Vector2.right);
             Assert.True(body.velocity.x < 0);
             Assert.False(player.CanMove);
+            UnityHost.Frame();
+            Assert.True(player.CanMove);
 
             var height = player.transform.position.y;
             UnityHost.Collide(platform, player.gameObject, Vector2.up);
@@ -207,6 +209,9 @@ namespace Game.Tests
             Assert.Equal(65, player.DataObject.Health);
             Assert.Equal(65, bar.value);
             Assert.True(projectile == null);
+            Assert.False(player.CanMove);
+            UnityHost.Seconds(0.3f);
+            Assert.True(player.CanMove);
 
             UnityHost.Seconds(1.1f);
             Assert.Equal(64, player.DataObject.Health);
