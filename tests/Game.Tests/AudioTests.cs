@@ -1,5 +1,4 @@
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using Assets.BelnoFen.GameEngine.Common.Unity.Audio;
@@ -135,9 +134,7 @@ namespace Game.Tests
         [Fact]
         public void StoredVolumesSetSoundAndMusicLevelsAtStart()
         {
-            Directory.CreateDirectory(UnityHost.PersistentDataPath);
-            File.WriteAllText(
-                this.SettingsFile,
+            this.WriteSettings(
                 "<Settings><Setting key=\"Language\" value=\"en_us\" /><Setting key=\"VolumeMaster\" value=\"0.5\" />"
                 + "<Setting key=\"VolumeSound\" value=\"0.4\" /><Setting key=\"VolumeMusic\" value=\"0.8\" /></Settings>");
             this.StartGame();

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Reflection;
 using Assets.BelnoFen.GameEngine.Common.Unity.Audio;
 using Assets.BelnoFen.GameEngine.Common.Xml.XmlDataObjects.Resources;
-using Assets.BelnoFen.Scripts.Audio;
-using Assets.BelnoFen.Scripts.Camera;
 using Assets.BelnoFen.Scripts.Controllers.Effects;
 using Assets.BelnoFen.Scripts.Controllers.Movements;
 using Assets.BelnoFen.Scripts.Controllers.Movements.EnemiesMovementControllers;
@@ -13,11 +11,9 @@ using Assets.BelnoFen.Scripts.Controllers.Objects;
 using Assets.BelnoFen.Scripts.DataObjects;
 using Assets.BelnoFen.Scripts.DataObjects.BaseObjects;
 using Assets.BelnoFen.Scripts.DataObjects.CharacterObjects;
-using Assets.BelnoFen.Scripts.DataObjects.EggObjects;
 using Assets.BelnoFen.Scripts.DataObjects.EnemyWeaponObjects;
 using Assets.BelnoFen.Scripts.DataObjects.FoodObjects;
 using Assets.BelnoFen.Scripts.DataObjects.GemObjects;
-using Assets.BelnoFen.Scripts.DataObjects.WeaponObjects;
 using Assets.BelnoFen.Scripts.Enums.Sounds;
 using Assets.BelnoFen.Scripts.Models.Enemies;
 using Assets.BelnoFen.Scripts.Models.Enemies.Monsters;
@@ -29,7 +25,6 @@ using Assets.BelnoFen.Scripts.Models.Objects.Weapon.Enemies;
 using Assets.BelnoFen.Scripts.Models.Player;
 using Assets.BelnoFen.Scripts.Models.Player.Mounts;
 using Assets.BelnoFen.Scripts.UI;
-using Assets.BelnoFen.Scripts.Utilities;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -41,7 +36,7 @@ namespace Game.Tests
     /// <summary>
     /// Fights, mounts, enemies, pick-ups and breakables, each in a level built as its scene holds it.
     /// </summary>
-    public class CombatTests : GameTest
+    public class CombatTests : LevelTest
     {
         private PlayerModel player;
 
@@ -70,7 +65,7 @@ namespace Game.Tests
         [Fact]
         public void ABoomerangThrownLeftFliesLeftAndReturnsToThePlayer()
         {
-            var boomerang = Weapon<WeaponBoomerangModel>("Boomerang", new ObjectWeaponBoomerang());
+            var boomerang = Weapon<WeaponBoomerangModel>("Boomerang");
             boomerang.ProjectilesSpeed = 20;
             boomerang.GetComponent<WeaponController>().DestroingTime = 5;
             this.StartLevel(boomerang);
@@ -94,7 +89,7 @@ namespace Game.Tests
         [Fact]
         public void AbilityFiresTheMountWeaponWithItsCooldownAndADeadMountDropsTheRiderAtHalfHealth()
         {
-            var fireball = Weapon<WeaponFireballModel>("Fireball", new ObjectWeaponFireball(), "MountProjectile");
+            var fireball = Weapon<WeaponFireballModel>("Fireball", "MountProjectile");
             this.StartLevel(null, Mount<MountAnkiloModel>("Ankilo", fireball));
             var mount = GameSessionModel.MountModel;
             var enemy = Enemy<EnemyModel>(new Vector3(3, 0), 10, 20);
@@ -146,8 +141,8 @@ namespace Game.Tests
         [Fact]
         public void RaptorClawsLungeWhileAbilityIsHeldAndBounceOffAHurtEnemy()
         {
-            var raptor = Mount<MountRaptorModel>("Raptor", Weapon<WeaponFireballModel>("Fireball", new ObjectWeaponFireball(), "MountProjectile"));
-            var claws = Child(raptor.gameObject, "Claws", Vector3.right);
+            var raptor = Mount<MountRaptorModel>("Raptor", Weapon<WeaponFireballModel>("Fireball", "MountProjectile"));
+            var claws = Child(raptor.transform, "Claws", Vector3.right);
             claws.tag = "MountProjectile";
             raptor.AttackTriggerCollider = claws.AddComponent<BoxCollider2D>();
             claws.AddComponent<WeaponRaptorClaws>();
@@ -170,7 +165,7 @@ namespace Game.Tests
         [Fact]
         public void TheIceWallRisesOnBothSidesUpToAnObstacleAndOnlyOnTheGround()
         {
-            var wall = Weapon<WeaponIceWallModel>("IceWall", new ObjectWeaponIceWall(), "MountProjectile", typeof(WeaponIceWallController));
+            var wall = Weapon<WeaponIceWallModel>("IceWall", "MountProjectile", typeof(WeaponIceWallController));
             wall.ProjectilesQty = 3;
             wall.WhatIsColldier = 1 << 10;
             this.StartLevel(null, Mount<MountModel>("Styrako", wall));
@@ -191,7 +186,7 @@ namespace Game.Tests
         [Fact]
         public void TheBubbleFliesAheadOnASineWave()
         {
-            var bubble = Weapon<WeaponBubleModel>("Buble", new ObjectPlesioBuble(), "MountProjectile");
+            var bubble = Weapon<WeaponBubleModel>("Buble", "MountProjectile");
             bubble.ProjectileSpeed = 10;
             bubble.GetComponent<WeaponController>().DestroingTime = 5;
             this.StartLevel(null, Mount<MountPlesioModel>("Plesio", bubble));
@@ -263,7 +258,7 @@ namespace Game.Tests
 
             UnityHost.Collide(this.player.gameObject, gem, Vector2.right);
             Assert.Equal(7, SaveGameDataContainer.Gems);
-            Assert.Equal("7", this.hud.transform.FindChild("Gems").GetComponent<Text>().text);
+            Assert.Equal("7", this.hud.transform.FindChild("GemsCounter").GetComponent<Text>().text);
             Assert.True(gem == null);
 
             this.player.DataObject.Health = 50;
@@ -276,7 +271,7 @@ namespace Game.Tests
         [Fact]
         public void AnEggTurnsThePlayerIntoItsMount()
         {
-            var fireball = Weapon<WeaponFireballModel>("Fireball", new ObjectWeaponFireball(), "MountProjectile");
+            var fireball = Weapon<WeaponFireballModel>("Fireball", "MountProjectile");
             this.StartLevel();
             var egg = new GameObject("Egg");
             egg.AddComponent<SpriteRenderer>();
@@ -292,14 +287,14 @@ namespace Game.Tests
             Assert.Same(mount.transform, Object.FindObjectOfType<CameraMovementController>().Target);
             Assert.Same(mount, this.hud.Player);
             Assert.Equal(1, GameSessionModel.TempMounts["Ankilo"]);
-            Assert.Same(fireball.WeaponIcon, this.hud.transform.FindChild("MountWeapon").GetComponent<Image>().sprite);
+            Assert.Same(fireball.WeaponIcon, this.hud.transform.FindChild("MountWeaponIcon").GetComponent<Image>().sprite);
             Assert.Equal(1, Played(SoundAction.d_generic_pickup_01));
         }
 
         [Fact]
         public void AWeaponLyingInTheLevelIsCollectedButAThrownOneIsNot()
         {
-            var axe = Weapon<WeaponAxeModel>("Axe", new ObjectWeaponAxe());
+            var axe = Weapon<WeaponAxeModel>("Axe");
             this.StartLevel();
             Tap(KeyCode.X);
             UnityHost.Trigger(this.player.gameObject, Thrown<WeaponStoneModel>()[0].gameObject);
@@ -312,7 +307,7 @@ namespace Game.Tests
 
             Assert.True(lying == null);
             Assert.Equal(1, GameSessionModel.TempWeapons["Stone Axe"]);
-            Assert.Same(axe.WeaponIcon, this.hud.transform.FindChild("Weapon").GetComponent<Image>().sprite);
+            Assert.Same(axe.WeaponIcon, this.hud.transform.FindChild("PlayerWeaponIcon").GetComponent<Image>().sprite);
             Tap(KeyCode.X);
             Assert.Single(Thrown<WeaponAxeModel>());
         }
@@ -354,105 +349,29 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The level as its scene holds it: ground, cameras, screen watcher, pick-up and destroy effects,
-        /// and the spawn point with the player and HUD prefabs, the default weapon (a stone unless
-        /// given) and the camp mount; then one frame.
+        /// The level as its scene holds it, the spawn point at the origin with the default weapon (a
+        /// stone unless given) and the camp mount, sounds named, and the pick-up and destroy effects;
+        /// then one frame.
         /// </summary>
         private void StartLevel(BaseWeaponModel defaultWeapon = null, PlayerModel campMount = null)
         {
-            this.StartGame();
+            this.OpenLevel(Vector3.zero, defaultWeapon, null, campMount ? campMount.gameObject : null);
             NameSounds();
-            GameSessionModel.CampMount = campMount ? campMount.gameObject : null;
-            var ground = new GameObject("Ground") { layer = 9 };
-            ground.AddComponent<BoxCollider2D>().size = new Vector2(400, 1);
-            ground.transform.position = new Vector3(0, -1);
-            var bounds = new GameObject("CameraBounds").AddComponent<BoxCollider2D>();
-            bounds.size = new Vector2(400, 400);
-            new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<CameraMovementController>().CameraBounds = bounds;
-            new GameObject("GUI Camera").AddComponent<UnityEngine.Camera>().gameObject.AddComponent<GUICameraSingletone>();
-            new GameObject("Screen").AddComponent<ScreenStateWatcher>();
             var effect = UnityHost.NewPrefab("Effect");
             effect.AddComponent<Animator>();
             new GameObject("PickUp").AddComponent<EffectPickUpItemController>().EffectGameObject = effect;
             new GameObject("Destroy").AddComponent<EffectDestroyThingController>().EffectGameObject = effect;
-
-            var spawnPoint = new GameObject("PlayerSpawn");
-            spawnPoint.SetActive(false);
-            var spawn = spawnPoint.AddComponent<PlayerSpawn>();
-            spawn.DefaultWeapon = defaultWeapon ?? Weapon<WeaponStoneModel>("Stone", new ObjectWeaponStone());
-            spawn.PlayerPrefab = Character<PlayerModel>("a_player", 100);
-            spawn.GUIManagerPrefab = Hud();
-            spawn.LevelMusic = MusicId.Level01;
-            spawnPoint.SetActive(true);
             UnityHost.Frame();
             this.player = GameSessionModel.PlayerModel;
             this.hud = PlayerGUIController.Instance;
         }
 
-        private static PlayerGUIController Hud()
-        {
-            var prefab = UnityHost.NewPrefab("HUD");
-            prefab.AddComponent<Canvas>();
-            prefab.AddComponent<CanvasScaler>();
-            var hud = prefab.AddComponent<PlayerGUIController>();
-            Child(prefab, "PlayerIcon").AddComponent<Image>();
-            var slider = Child(prefab, "HpBar").AddComponent<Slider>();
-            Child(slider.gameObject, "Fill").AddComponent<Image>();
-            Set(hud, "hpSlider", slider);
-            Set(hud, "gemsCounter", Child(prefab, "Gems").AddComponent<Text>());
-            Set(hud, "playerWeaponIcon", Child(prefab, "Weapon").AddComponent<Image>());
-            Set(hud, "mountWeaponIcon", Child(prefab, "MountWeapon").AddComponent<Image>());
-            return hud;
-        }
-
-        /// <summary>
-        /// The player or a mount prefab: body, box and circle colliders, sprite, animator, blink
-        /// effect, movement and a ground check standing on the ground layer 9.
-        /// </summary>
-        private static T Character<T>(string name, float health)
-            where T : PlayerModel
-        {
-            var prefab = UnityHost.NewPrefab(name);
-            prefab.tag = "Player";
-            prefab.AddComponent<Rigidbody2D>();
-            prefab.AddComponent<BoxCollider2D>();
-            prefab.AddComponent<CircleCollider2D>();
-            prefab.AddComponent<SpriteRenderer>();
-            prefab.AddComponent<Animator>();
-            prefab.AddComponent<EffectBlinkController>();
-            prefab.AddComponent<PlayerMovementController>();
-            var model = prefab.AddComponent<T>();
-            model.DataObject = new CharacterPlayer { Name = name, HealthMax = health };
-            model.GroundCheck = Child(prefab, "GroundCheck", new Vector3(0, -0.5f)).transform;
-            model.WhatIsGround = 1 << 9;
-            return model;
-        }
-
         private static T Mount<T>(string name, BaseWeaponModel weapon)
             where T : MountModel
         {
-            var mount = Character<T>(name, 60);
+            var mount = Character<T>(name, name, 60);
             mount.CurrentWeapon = weapon.transform;
             return mount;
-        }
-
-        /// <summary>
-        /// A weapon prefab, registered under Prefabs/PlayerWeapons as WeaponManager loads it.
-        /// </summary>
-        private static T Weapon<T>(string name, BaseWeapon data, string tag = "PlayerWeapon", Type controller = null)
-            where T : BaseWeaponModel
-        {
-            var prefab = UnityHost.NewPrefab(name);
-            prefab.tag = tag;
-            prefab.AddComponent<Rigidbody2D>();
-            prefab.AddComponent<BoxCollider2D>().isTrigger = true;
-            prefab.AddComponent<SpriteRenderer>();
-            var weapon = prefab.AddComponent<T>();
-            prefab.AddComponent(controller ?? typeof(WeaponController));
-            Set(weapon, "DataObject", data);
-            Set(weapon, "WeaponIcon", new Sprite());
-            UnityHost.AddResource("Prefabs/PlayerWeapons/" + name, prefab);
-            return weapon;
         }
 
         /// <summary>
@@ -471,9 +390,9 @@ namespace Game.Tests
             model.DataObject = new CharacterMonster { HealthMax = health };
             model.Damage = damage;
             model.DetectLayerMask = 1 << 8;
-            model.GroundCheck = Child(enemy, "GroundCheck", new Vector3(0, -0.5f)).transform;
-            model.WhatIsGround = 1 << 9;
-            model.ColliderDetector = Child(enemy, "Detector").transform;
+            model.GroundCheck = Child(enemy.transform, "GroundCheck", new Vector3(0, -0.5f)).transform;
+            model.WhatIsGround = 1 << GroundLayer;
+            model.ColliderDetector = Child(enemy.transform, "Detector").transform;
             enemy.SetActive(true);
             return model;
         }
@@ -484,37 +403,8 @@ namespace Game.Tests
             var food = UnityHost.NewPrefab(typeof(T).Name);
             food.AddComponent<Rigidbody2D>();
             food.AddComponent<BoxCollider2D>().isTrigger = true;
-            Set(food.AddComponent<T>(), "DataObject", data);
+            SetField(food.AddComponent<T>(), "DataObject", data);
             return food;
-        }
-
-        private static GameObject Child(GameObject parent, string name, Vector3 localPosition = default(Vector3))
-        {
-            var child = new GameObject(name);
-            child.transform.SetParent(parent.transform);
-            child.transform.localPosition = localPosition;
-            return child;
-        }
-
-        private static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-        }
-
-        private static void Tap(KeyCode key)
-        {
-            Hold(key);
-            UnityHost.Frame();
-        }
-
-        /// <summary>
-        /// The key held for one frame, released from the next.
-        /// </summary>
-        private static void Hold(KeyCode key)
-        {
-            UnityHost.Press(key);
-            UnityHost.Frame();
-            UnityHost.Release(key);
         }
 
         /// <summary>

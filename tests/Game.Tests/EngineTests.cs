@@ -1,14 +1,11 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Threading;
-using System.Xml.Linq;
 using Assets.BelnoFen.GameEngine.Common;
 using Assets.BelnoFen.GameEngine.Common.GenericInput;
 using Assets.BelnoFen.GameEngine.Common.Logging;
-using Assets.BelnoFen.GameEngine.Common.Unity.Audio;
 using Assets.BelnoFen.GameEngine.Common.Unity.MonoBehaviours;
 using Assets.BelnoFen.GameEngine.Common.VirtualFileSystem;
 using Assets.BelnoFen.Scripts;
@@ -225,25 +222,8 @@ namespace Game.Tests
         private void RestartGame()
         {
             Global.VirtualFileSystemProvider.Dispose();
-            var persistentDataPath = UnityHost.PersistentDataPath;
-            UnityHost.Reset();
-            UnityHost.PersistentDataPath = persistentDataPath;
-            SetStatic(typeof(GameInitialization), "isInitialized", false);
-            SetStatic(typeof(AudioSystem), "instance", null);
-            GameInitialization.IsRequiresLanguageSelection = false;
+            this.ResetProcessState();
             this.StartGame();
-        }
-
-        private Dictionary<string, string> ReadSettings()
-        {
-            return XDocument.Load(this.SettingsFile).Root.Elements()
-                            .ToDictionary(e => (string)e.Attribute("key"), e => (string)e.Attribute("value"));
-        }
-
-        private void WriteSettings(string text)
-        {
-            Directory.CreateDirectory(UnityHost.PersistentDataPath);
-            File.WriteAllText(this.SettingsFile, text);
         }
 
         /// <summary>

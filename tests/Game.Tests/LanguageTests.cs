@@ -10,7 +10,6 @@ using Assets.BelnoFen.Scripts.UI.Controls;
 using Assets.BelnoFen.Scripts.UI.LanguageSelection;
 using Assets.BelnoFen.Scripts.UI.Localization;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -23,8 +22,7 @@ namespace Game.Tests
         {
             this.UseCorePackageWithGerman();
             this.StartGame();
-            new GameObject("EventSystem").AddComponent<EventSystem>();
-            new GameObject("FocusManager").AddComponent<FocusManager>();
+            AddEventSystemAndFocusManager();
             var grid = new GameObject("GridFlags").transform;
             var menu = new GameObject("LanguageSelectionMenu").AddComponent<LanguageSelectionMenu>();
             menu.FlagControlPrefab = NewFlagPrefab();
@@ -120,9 +118,7 @@ namespace Game.Tests
             prefab.AddComponent<Button>();
             var flag = prefab.AddComponent<LanguageFlagControl>();
             flag.FocusBorder = prefab.AddComponent<Image>();
-            var image = new GameObject("Flag");
-            image.transform.SetParent(prefab.transform);
-            flag.ImageFlag = image.AddComponent<Image>();
+            flag.ImageFlag = Child<Image>(prefab.transform, "Flag");
             return flag;
         }
 

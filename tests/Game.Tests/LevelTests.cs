@@ -1,25 +1,19 @@
-using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Xml.Linq;
 using Assets.BelnoFen.GameEngine.Common.Unity.Extensions;
 using Assets.BelnoFen.Scripts.Audio;
-using Assets.BelnoFen.Scripts.Camera;
 using Assets.BelnoFen.Scripts.Controllers.Effects;
 using Assets.BelnoFen.Scripts.Controllers.Movements;
 using Assets.BelnoFen.Scripts.Controllers.Objects;
 using Assets.BelnoFen.Scripts.Controllers.Objects.EnvironmentProjectiles;
 using Assets.BelnoFen.Scripts.Controllers.Triggers;
 using Assets.BelnoFen.Scripts.DataObjects;
-using Assets.BelnoFen.Scripts.DataObjects.CharacterObjects;
-using Assets.BelnoFen.Scripts.Interfaces;
 using Assets.BelnoFen.Scripts.Models.Objects.Dynamic;
 using Assets.BelnoFen.Scripts.Models.Objects.Weapon;
 using Assets.BelnoFen.Scripts.Models.Player;
 using Assets.BelnoFen.Scripts.Models.Player.Mounts;
 using Assets.BelnoFen.Scripts.UI;
-using Assets.BelnoFen.Scripts.Utilities;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -31,9 +25,9 @@ namespace Game.Tests
     /// A level from its start: the spawn point with the player, the HUD and the weapons, moving in
     /// each environment, the camera, damage and death, and the exit.
     /// </summary>
-    public class LevelTests : GameTest
+    public class LevelTests : LevelTest
     {
-        private const int GroundLayer = 9;
+        private static readonly Vector3 SpawnPosition = new Vector3(10, 0);
 
         [Fact]
         public void LevelStartSpawnsThePlayerWithTheHudAndDefaultWeaponThenTheCampWeaponAndMount()
@@ -41,7 +35,7 @@ namespace Game.Tests
             var axe = Weapon<WeaponAxeModel>("Axe");
             var mount = Character<MountModel>("a_tyrano", "Tyrano");
             mount.CurrentWeapon = Weapon<WeaponFireballModel>("Fireball").transform;
-            var spawn = this.OpenLevel(axe.gameObject, mount.gameObject);
+            var spawn = this.OpenLevel(SpawnPosition, null, axe.gameObject, mount.gameObject);
             var player = GameSessionModel.PlayerModel;
 
             Assert.Same(spawn.transform, player.transform.parent);
@@ -53,7 +47,7 @@ namespace Game.Tests
 
             var riding = GameSessionModel.MountModel;
             Assert.Equal("Stone Axe", WeaponManager.Instance.CurrentPlayerWeapon.AbstractWeaponDataObject.Name);
-            Assert.Same(axe.WeaponIcon, Field<Image>(PlayerGUIController.Instance, "playerWeaponIcon").sprite);
+            Assert.Same(axe.WeaponIcon, GetField<Image>(PlayerGUIController.Instance, "playerWeaponIcon").sprite);
             Assert.False(player.gameObject.activeSelf);
             Assert.True(player.IsRidingMount);
             Assert.Equal("a_tyrano(Clone)", riding.name);
@@ -62,7 +56,7 @@ namespace Game.Tests
             Assert.Equal("Fireball(Clone)", WeaponManager.Instance.MountWeaponGameObject.name);
             riding.DataObject.TakeDamage(30);
             UnityHost.Frame();
-            Assert.Equal(70, Field<Slider>(PlayerGUIController.Instance, "hpSlider").value);
+            Assert.Equal(70, GetField<Slider>(PlayerGUIController.Instance, "hpSlider").value);
             Assert.Empty(UnityHost.Exceptions);
         }
 
@@ -194,7 +188,7 @@ namespace Game.Tests
         public void HazardsProjectilesAndHungerLowerHealthTheHudBarFollowsAndDeathRestartsTheLevel()
         {
             var player = this.StartLevel();
-            var bar = Field<Slider>(PlayerGUIController.Instance, "hpSlider");
+            var bar = GetField<Slider>(PlayerGUIController.Instance, "hpSlider");
             var spikes = Thing<SpikesModel>();
             spikes.Damage = 10;
             var campFire = Thing<CampFireModel>();
@@ -310,147 +304,13 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The level scene as it opens, its Awakes run: the game started, the ground, the main camera
-        /// with its bounds, the GUI camera, and the spawn point with the player, HUD and default
-        /// weapon prefabs.
-        /// </summary>
-        private PlayerSpawn OpenLevel(GameObject campWeapon = null, GameObject campMount = null)
-        {
-            this.StartGame();
-            GameSessionModel.CurrentSceneId = "Level01";
-            GameSessionModel.CampWeapon = campWeapon;
-            GameSessionModel.CampMount = campMount;
-
-            var ground = new GameObject("Ground") { layer = GroundLayer };
-            ground.transform.position = new Vector3(0, -1);
-            ground.AddComponent<BoxCollider2D>().size = new Vector2(400, 1);
-            var bounds = new GameObject("CameraBounds").AddComponent<BoxCollider2D>();
-            bounds.transform.position = new Vector3(0, 40);
-            bounds.size = new Vector2(200, 100);
-            var camera = new GameObject("Main Camera") { tag = "MainCamera" };
-            camera.AddComponent<CameraMovementController>().CameraBounds = bounds;
-            var guiCamera = new GameObject("GUI Camera");
-            guiCamera.AddComponent<Camera>();
-            guiCamera.AddComponent<GUICameraSingletone>();
-            guiCamera.AddComponent<ScreenStateWatcher>();
-            guiCamera.AddComponent<PixelPerfectWatcher>();
-
-            var spawnPoint = new GameObject("PlayerSpawn");
-            spawnPoint.transform.position = new Vector3(10, 0);
-            spawnPoint.SetActive(false);
-            var spawn = spawnPoint.AddComponent<PlayerSpawn>();
-            spawn.DefaultWeapon = Weapon<WeaponStoneModel>("Stone");
-            spawn.PlayerPrefab = Character<PlayerModel>("a_player", "Player");
-            spawn.GUIManagerPrefab = Hud();
-            spawn.LevelMusic = MusicId.Level01;
-            spawnPoint.SetActive(true);
-            return spawn;
-        }
-
-        /// <summary>
         /// The level after its first frame, on foot; returns the player.
         /// </summary>
         private PlayerModel StartLevel()
         {
-            this.OpenLevel();
+            this.OpenLevel(SpawnPosition);
             UnityHost.Frame();
             return GameSessionModel.PlayerModel;
-        }
-
-        /// <summary>
-        /// The player or a mount prefab: tagged Player, both colliders that throwing needs, and a
-        /// ground-check child whose collider is the one the water edge sees.
-        /// </summary>
-        private static T Character<T>(string name, string dataName)
-            where T : PlayerModel
-        {
-            var prefab = UnityHost.NewPrefab(name);
-            prefab.tag = "Player";
-            prefab.AddComponent<SpriteRenderer>();
-            prefab.AddComponent<Animator>();
-            prefab.AddComponent<Rigidbody2D>();
-            prefab.AddComponent<BoxCollider2D>();
-            prefab.AddComponent<CircleCollider2D>();
-            prefab.AddComponent<EffectBlinkController>();
-            prefab.AddComponent<PlayerMovementController>().MovementSpeed = 12;
-            var groundCheck = Child<CircleCollider2D>(prefab.transform, "GroundCheck").gameObject;
-            groundCheck.tag = "Player";
-            groundCheck.transform.localPosition = new Vector3(0, -1);
-            var model = prefab.AddComponent<T>();
-            model.DataObject = new CharacterPlayer { Name = dataName, HealthMax = 100 };
-            model.GroundCheck = groundCheck.transform;
-            model.WhatIsGround = 1 << GroundLayer;
-            return model;
-        }
-
-        /// <summary>
-        /// A weapon prefab with its data and icon, where WeaponManager loads it from.
-        /// </summary>
-        private static T Weapon<T>(string name)
-            where T : BaseWeaponModel
-        {
-            var prefab = UnityHost.NewPrefab(name);
-            prefab.tag = "PlayerWeapon";
-            prefab.AddComponent<Rigidbody2D>();
-            prefab.AddComponent<BoxCollider2D>().isTrigger = true;
-            prefab.AddComponent<WeaponController>();
-            var weapon = prefab.AddComponent<T>();
-            foreach (var field in new[] { typeof(T).GetField("DataObject"), typeof(T).GetField("WeaponIcon") })
-            {
-                field.SetValue(weapon, Activator.CreateInstance(field.FieldType));
-            }
-
-            UnityHost.AddResource("Prefabs/PlayerWeapons/" + name, prefab);
-            return weapon;
-        }
-
-        /// <summary>
-        /// The HUD prefab with the children PlayerGUIController finds and the fields its inspector sets.
-        /// </summary>
-        private static PlayerGUIController Hud()
-        {
-            var hud = UnityHost.NewPrefab("HUD");
-            hud.AddComponent<Canvas>();
-            hud.AddComponent<CanvasScaler>();
-            var gui = hud.AddComponent<PlayerGUIController>();
-            var bar = Child<Slider>(hud.transform, "HpBar");
-            Child<Image>(bar.transform, "Fill");
-            Child<Image>(hud.transform, "PlayerIcon");
-            FieldOf(gui, "hpSlider").SetValue(gui, bar);
-            FieldOf(gui, "gemsCounter").SetValue(gui, Child<Text>(hud.transform, "GemsCounter"));
-            FieldOf(gui, "playerWeaponIcon").SetValue(gui, Child<Image>(hud.transform, "PlayerWeaponIcon"));
-            FieldOf(gui, "mountWeaponIcon").SetValue(gui, Child<Image>(hud.transform, "MountWeaponIcon"));
-            return gui;
-        }
-
-        private static T Child<T>(Transform parent, string name)
-            where T : Component
-        {
-            var component = UnityHost.NewPrefab(name).AddComponent<T>();
-            component.transform.SetParent(parent);
-            return component;
-        }
-
-        /// <summary>
-        /// A level object with a body and a collider, at the origin.
-        /// </summary>
-        private static T Thing<T>()
-            where T : Component
-        {
-            var thing = new GameObject(typeof(T).Name);
-            thing.AddComponent<Rigidbody2D>();
-            thing.AddComponent<BoxCollider2D>();
-            return thing.AddComponent<T>();
-        }
-
-        private static FieldInfo FieldOf(object target, string name)
-        {
-            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
-        }
-
-        private static T Field<T>(object target, string name)
-        {
-            return (T)FieldOf(target, name).GetValue(target);
         }
     }
 }

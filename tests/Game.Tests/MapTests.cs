@@ -12,7 +12,6 @@ using Assets.BelnoFen.Scripts.Models.Player.Mounts;
 using Assets.BelnoFen.Scripts.UI;
 using Assets.BelnoFen.Scripts.UI.CampMenu;
 using Assets.BelnoFen.Scripts.UI.Controls;
-using Assets.BelnoFen.Scripts.UI.Localization;
 using Assets.BelnoFen.Scripts.UI.WorldMap;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -268,7 +267,6 @@ namespace Game.Tests
         private CampMenu Camp()
         {
             this.Scene("CampScreen");
-            new GameObject("FocusManager").AddComponent<FocusManager>();
             this.boomerang = Weapon<WeaponBoomerangModel, ObjectWeaponBoomerang>("o_weapon_boomerang");
             this.axe = Weapon<WeaponAxeModel, ObjectWeaponAxe>("o_weapon_axe");
             this.stone = Weapon<WeaponStoneModel, ObjectWeaponStone>("o_weapon_stone");
@@ -294,27 +292,15 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The game started and the level loaded, with the objects every menu scene holds: an
-        /// EventSystem, the menu key handler and ControlsPrefabs with both pause menus and a
-        /// message box.
+        /// The game started and the level loaded, with the objects every menu scene holds: the UI
+        /// scene's singletons, the menu key handler and ControlsPrefabs with both pause menus.
         /// </summary>
         private void Scene(string level)
         {
             this.StartGame();
             Application.LoadLevel(level);
-            new GameObject("EventSystem").AddComponent<EventSystem>();
+            var prefabs = BuildUiScene();
             new GameObject("InGameMenuHandler").AddComponent<InGameMenuHandler>();
-            var prefabs = new GameObject("ControlsPrefabs").AddComponent<ControlsPrefabs>();
-
-            var box = UnityHost.NewPrefab("Messagebox").AddComponent<AtomicMessagebox>();
-            box.TextControl = Child<Text>(box.transform, "Text");
-            box.ControlScrollRect = box.gameObject.AddComponent<ScrollRect>();
-            box.ControlScrollbar = Child<Scrollbar>(box.transform, "Scrollbar");
-            box.PositiveButtonControl = Child<Button>(box.transform, "Positive");
-            Child<AtomicLocalizeText>(box.PositiveButtonControl.transform, "Label");
-            box.NegativeButtonControl = Child<Button>(box.transform, "Negative");
-            Child<AtomicLocalizeText>(box.NegativeButtonControl.transform, "Label");
-            prefabs.MessageboxPrefab = box;
 
             prefabs.WorldMapMenu = UnityHost.NewPrefab("WorldMapMenu").AddComponent<WorldMapMenu>();
             Child<Button>(prefabs.WorldMapMenu.transform, "Continue");
@@ -358,13 +344,6 @@ namespace Game.Tests
             prefab.AddComponent<SpriteRenderer>().sprite = new Sprite();
             UnityHost.AddResource(path, prefab);
             return prefab.AddComponent<T>();
-        }
-
-        private static T Child<T>(Transform parent, string name) where T : Component
-        {
-            var child = UnityHost.NewPrefab(name);
-            child.transform.SetParent(parent, false);
-            return child.AddComponent<T>();
         }
 
         private static CampItemControl[] Items(Transform grid)

@@ -1,14 +1,11 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Assets.BelnoFen.GameEngine.Common.Helpers;
 using Assets.BelnoFen.Scripts.Audio;
 using Assets.BelnoFen.Scripts.DataObjects;
-using Assets.BelnoFen.Scripts.Enums;
 using Assets.BelnoFen.Scripts.UI;
 using Assets.BelnoFen.Scripts.UI.Controls;
-using Assets.BelnoFen.Scripts.UI.Localization;
 using Assets.BelnoFen.Scripts.UI.StartGameMenu;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -44,7 +41,7 @@ namespace Game.Tests
             controller.ShowExtrasMenu();
             Assert.True(menus[2].activeSelf && !menus[0].activeSelf);
             File.Delete(this.SettingsFile);
-            Tap(KeyCode.C);
+            Hold(KeyCode.C);
             Assert.True(menus[0].activeSelf && !menus[2].activeSelf);
             Assert.False(File.Exists(this.SettingsFile));
 
@@ -126,7 +123,7 @@ namespace Game.Tests
 
             slots[1].OnDeleteGame();
             UnityHost.Frame();
-            Tap(KeyCode.C);
+            Hold(KeyCode.C);
 
             Assert.Empty(Object.FindObjectsOfType<AtomicMessagebox>());
             Assert.True(SaveGameUtility.IsSaveExists(1));
@@ -225,7 +222,7 @@ namespace Game.Tests
         public void MessageboxShowsItsTextAndButtonsAndJumpTakesTheNegativeActionOrTheOnlyOne()
         {
             this.StartGame();
-            this.BuildUiScene();
+            BuildUiScene();
             var taken = new List<string>();
 
             var box = AtomicMessagebox.ShowMessage("Sure?", () => taken.Add("yes"), () => taken.Add("no"), "Yes", "No");
@@ -233,7 +230,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "Yes", "No" }, new[] { Label(box.PositiveButtonControl), Label(box.NegativeButtonControl) });
             Assert.Same(box.PositiveButtonControl.gameObject, EventSystem.current.currentSelectedGameObject);
             UnityHost.Frame();
-            Tap(KeyCode.C);
+            Hold(KeyCode.C);
             Assert.Equal(new[] { "no" }, taken);
             Assert.Empty(Object.FindObjectsOfType<AtomicMessagebox>());
 
@@ -241,7 +238,7 @@ namespace Game.Tests
             UnityHost.Frame();
             Assert.Equal("OK", Label(box.PositiveButtonControl));
             Assert.False(box.NegativeButtonControl.gameObject.activeSelf);
-            Tap(KeyCode.C);
+            Hold(KeyCode.C);
             Assert.Equal(new[] { "no", "ok" }, taken);
         }
 
@@ -249,7 +246,7 @@ namespace Game.Tests
         public void UpAndDownScrollALongTextAndTheArrowsStepTheBar()
         {
             this.StartGame();
-            this.BuildUiScene();
+            BuildUiScene();
             var bar = AtomicMessagebox.ShowMessage(string.Concat(Enumerable.Repeat("A long line.\n", 40))).ControlScrollbar;
             UnityHost.Frame();
 
@@ -257,9 +254,7 @@ namespace Game.Tests
             UnityHost.Frames(2);
             UnityHost.Release(KeyCode.S);
             Assert.Equal(0.84f, bar.value, 3);
-            UnityHost.Press(KeyCode.W);
-            UnityHost.Frame();
-            UnityHost.Release(KeyCode.W);
+            Hold(KeyCode.W);
             Assert.Equal(0.92f, bar.value, 3);
 
             bar.GetComponent<AtomicScrollbar>().ScrollDown();
@@ -271,7 +266,7 @@ namespace Game.Tests
         public void FocusManagerMarksTheSelectionFocusedAndSelectsTheLastOneAgainWhenItIsLost()
         {
             this.StartGame();
-            this.BuildUiScene();
+            BuildUiScene();
             var first = MakeButton(null, "First");
             var second = MakeButton(null, "Second");
 
@@ -300,13 +295,6 @@ namespace Game.Tests
             Assert.InRange(GUI.color.a, 0.9f, 0.999f);
             UnityHost.Seconds(1.3f);
             Assert.Equal(0f, GUI.color.a);
-        }
-
-        private static void Tap(KeyCode key)
-        {
-            UnityHost.Press(key);
-            UnityHost.Frame();
-            UnityHost.Release(key);
         }
 
         private static AtomicMessagebox Box()
@@ -357,7 +345,7 @@ namespace Game.Tests
         {
             this.StartGame();
             Application.LoadLevel("MainMenu");
-            this.BuildUiScene();
+            BuildUiScene();
             new GameObject("SaveGameManager").AddComponent<SaveGameManager>();
             var root = new GameObject("MenuActions");
             root.SetActive(false);
@@ -371,15 +359,15 @@ namespace Game.Tests
                     MakeButton(menu.transform, name + "Return");
                     return menu;
                 }).ToArray();
-            Child(controller.MenuObjects[1].transform, "Volume").AddComponent<Slider>().gameObject.AddComponent<AtomicGenericFocusableControl>();
+            Child<Slider>(controller.MenuObjects[1].transform, "Volume").gameObject.AddComponent<AtomicGenericFocusableControl>();
 
-            var slots = Child(controller.MenuObjects[3].transform, "Slots").AddComponent<SlotsListControl>();
+            var slots = Child<SlotsListControl>(controller.MenuObjects[3].transform, "Slots");
             slots.MenuActionsController = controller;
             slots.SlotFreeSprites = new[] { new Sprite(), new Sprite(), new Sprite() };
             slots.SlotUsedSprites = new[] { new Sprite(), new Sprite(), new Sprite() };
             var slot = slots.SlotControlPrefab = UnityHost.NewPrefab("Slot").AddComponent<SlotControl>();
-            slot.IconControl = Child(slot.transform, "Icon").AddComponent<Image>();
-            slot.SelectorControl = Child(slot.transform, "Selector").AddComponent<Image>();
+            slot.IconControl = Child<Image>(slot.transform, "Icon");
+            slot.SelectorControl = Child<Image>(slot.transform, "Selector");
             slot.ButtonContinueControl = MakeButton(slot.transform, "Continue");
             slot.ButtonDeleteGameControl = MakeButton(slot.transform, "Delete");
             slot.ButtonNewGameControl = MakeButton(slot.transform, "NewGame");
@@ -387,56 +375,6 @@ namespace Game.Tests
             root.SetActive(true);
             UnityHost.Frame();
             return controller;
-        }
-
-        /// <summary>
-        /// A UI scene's singletons, once the game has started: EventSystem, FocusManager, text
-        /// styles (each style's font size is its id) and ControlsPrefabs with a message box prefab.
-        /// </summary>
-        private void BuildUiScene()
-        {
-            new GameObject("EventSystem").AddComponent<EventSystem>();
-            new GameObject("FocusManager").AddComponent<FocusManager>();
-            var styles = new GameObject("TextStyles");
-            styles.SetActive(false);
-            var stylesManager = styles.AddComponent<AtomicTextStylesManager>();
-            stylesManager.FontStyles = new[] { new AtomicFontStyleSet { Font = new Font() } };
-            stylesManager.Styles = Enum.GetValues(typeof(AtomicTextStyleId)).Cast<AtomicTextStyleId>()
-                .Select(id => new AtomicTextStyleSet { StyleId = id, FontSize = (int)id }).ToArray();
-            styles.SetActive(true);
-
-            var box = UnityHost.NewPrefab("Messagebox").AddComponent<AtomicMessagebox>();
-            box.ControlScrollRect = Child(box.transform, "Scroll").AddComponent<ScrollRect>();
-            box.TextControl = MakeLabel(box.ControlScrollRect.transform);
-            box.ControlScrollRect.content = box.TextControl.rectTransform;
-            box.ControlScrollbar = Child(box.transform, "Scrollbar").AddComponent<AtomicScrollbar>().GetComponent<Scrollbar>();
-            box.ControlScrollbar.value = 1f;
-            box.ControlScrollRect.verticalScrollbar = box.ControlScrollbar;
-            box.PositiveButtonControl = MakeButton(box.transform, "Positive");
-            box.NegativeButtonControl = MakeButton(box.transform, "Negative", UILocalizationKeys.Button_No);
-            new GameObject("ControlsPrefabs").AddComponent<ControlsPrefabs>().MessageboxPrefab = box;
-        }
-
-        /// <summary>A button whose label is a localized, focusable AtomicText.</summary>
-        private static Button MakeButton(Transform parent, string name, UILocalizationKeys key = UILocalizationKeys.Button_OK)
-        {
-            var button = Child(parent, name).AddComponent<Button>();
-            MakeLabel(button.transform).gameObject.AddComponent<AtomicLocalizeText>().Key = key;
-            return button;
-        }
-
-        private static Text MakeLabel(Transform parent)
-        {
-            var text = Child(parent, "Label").AddComponent<Text>();
-            text.gameObject.AddComponent<AtomicText>();
-            return text;
-        }
-
-        private static GameObject Child(Transform parent, string name)
-        {
-            var child = new GameObject(name);
-            child.transform.SetParent(parent, false);
-            return child;
         }
     }
 }

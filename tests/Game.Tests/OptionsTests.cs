@@ -1,7 +1,5 @@
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Xml.Linq;
 using Assets.BelnoFen.GameEngine.Common.Unity.Audio;
 using Assets.BelnoFen.Scripts;
 using Assets.BelnoFen.Scripts.Enums;
@@ -27,12 +25,12 @@ namespace Game.Tests
             new GameObject("EventSystem").AddComponent<EventSystem>();
             var controller = new GameObject("Menus").AddComponent<MenuActionsController>();
             controller.MenuObjects = new[] { "Main", "Options", "Extras", "StartGame" }
-                .Select(name => Child(controller.gameObject, name)).ToArray();
-            var sound = Child(controller.MenuObjects[1], "Sound").AddComponent<SoundVolumeSliderControl>();
-            var music = Child(controller.MenuObjects[1], "Music").AddComponent<MusicVolumeSliderControl>();
+                .Select(name => Child(controller.transform, name)).ToArray();
+            var sound = Child<SoundVolumeSliderControl>(controller.MenuObjects[1].transform, "Sound");
+            var music = Child<MusicVolumeSliderControl>(controller.MenuObjects[1].transform, "Music");
             foreach (var menu in controller.MenuObjects)
             {
-                Child(menu, "Button").AddComponent<Button>();
+                Child<Button>(menu.transform, "Button");
             }
 
             UnityHost.Frame();
@@ -92,7 +90,7 @@ namespace Game.Tests
             Assert.Equal(GameScreenMode.Fullscreen, VideoSettingsManager.ScreenMode);
             var notice = new GameObject("ScreenModeNotice");
             notice.SetActive(false);
-            var text = notice.AddComponent<ScreenModeNotice>().TextControl = Child(notice, "Text").AddComponent<Text>();
+            var text = notice.AddComponent<ScreenModeNotice>().TextControl = Child<Text>(notice.transform, "Text");
             notice.SetActive(true);
             Assert.Equal("Screen mode: fullscreen. Render mode: normal.", text.text);
         }
@@ -136,7 +134,7 @@ namespace Game.Tests
             Assert.Same(menu.ButtonCancel.gameObject, EventSystem.current.currentSelectedGameObject);
 
             jump.OnEditPrimaryKey();
-            Tap(KeyCode.Space);
+            WaitAndTap(KeyCode.Space);
             Assert.Equal("Space", jump.TextKey.text);
             Assert.Null(Object.FindObjectOfType<InputKeybinderDialog>());
 
@@ -157,11 +155,11 @@ namespace Game.Tests
             var jump = Row(menu, GameKey.Jump_C);
 
             jump.OnEditSecondaryKey();
-            Tap(KeyCode.Z);
+            WaitAndTap(KeyCode.Z);
             var dialog = Object.FindObjectOfType<InputKeybinderDialog>();
             Assert.Equal("This key is already bound to Ability (A). Press it again to bind it anyway.", dialog.Text.text);
             Assert.Equal("C", jump.TextKeyAlt.text);
-            Tap(KeyCode.Z);
+            WaitAndTap(KeyCode.Z);
             Assert.Equal("Z", jump.TextKeyAlt.text);
 
             menu.OnCancel();
@@ -178,18 +176,15 @@ namespace Game.Tests
             var up = Row(menu, GameKey.Up);
             up.OnEditPrimaryKey();
             UnityHost.Frame();
-            UnityHost.Press(KeyCode.Space);
-            UnityHost.Frame();
-            UnityHost.Release(KeyCode.Space);
-            UnityHost.Frame();
-            Tap(KeyCode.Return);
+            Tap(KeyCode.Space);
+            WaitAndTap(KeyCode.Return);
             Assert.Equal("W", up.TextKey.text);
-            Tap(KeyCode.UpArrow);
+            WaitAndTap(KeyCode.UpArrow);
             Assert.Equal(new[] { "W", "UpArrow" }, new[] { up.TextKey.text, up.TextKeyAlt.text });
             Assert.Null(Object.FindObjectOfType<InputKeybinderDialog>());
 
             up.OnEditPrimaryKey();
-            Tap(KeyCode.Escape);
+            WaitAndTap(KeyCode.Escape);
             Assert.Null(Object.FindObjectOfType<InputKeybinderDialog>());
             Assert.Equal("W", up.TextKey.text);
         }
@@ -202,7 +197,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "Escape", "<none>" }, new[] { start.TextKey.text, start.TextKeyAlt.text });
 
             start.OnEditSecondaryKey();
-            Tap(KeyCode.P);
+            WaitAndTap(KeyCode.P);
 
             Assert.Equal(new[] { "P", "<none>" }, new[] { start.TextKey.text, start.TextKeyAlt.text });
         }
@@ -246,44 +241,25 @@ namespace Game.Tests
             Assert.Empty(Object.FindObjectsOfType<InGameMenu>());
         }
 
-        private static GameObject Child(GameObject parent, string name)
-        {
-            var child = new GameObject(name);
-            child.transform.SetParent(parent.transform);
-            return child;
-        }
-
         private static InputSettingsEntry Row(InputSettingsMenu menu, GameKey key)
         {
             return menu.ParentForControlsEntries.GetComponentsInChildren<InputSettingsEntry>().Single(row => row.GameKey == key);
         }
 
         /// <summary>
-        /// Waits out the key binder's first tenth of a second, then presses and releases the key.
+        /// Waits out the key binder's first tenth of a second, then taps the key.
         /// </summary>
-        private static void Tap(KeyCode key)
+        private static void WaitAndTap(KeyCode key)
         {
             UnityHost.Seconds(0.2f);
-            UnityHost.Press(key);
-            UnityHost.Frame();
-            UnityHost.Release(key);
-            UnityHost.Frame();
+            Tap(key);
         }
 
         private static void FocusAndTap(Component control, KeyCode key)
         {
             EventSystem.current.SetSelectedGameObject(control.gameObject);
             UnityHost.Frame();
-            UnityHost.Press(key);
-            UnityHost.Frame();
-            UnityHost.Release(key);
-            UnityHost.Frame();
-        }
-
-        private Dictionary<string, string> ReadSettings()
-        {
-            return XDocument.Load(this.SettingsFile).Root.Elements()
-                .ToDictionary(e => (string)e.Attribute("key"), e => (string)e.Attribute("value"));
+            Tap(key);
         }
 
         /// <summary>
@@ -295,41 +271,39 @@ namespace Game.Tests
         {
             if (EventSystem.current == null)
             {
-                new GameObject("EventSystem").AddComponent<EventSystem>();
-                new GameObject("FocusManager").AddComponent<FocusManager>();
+                AddEventSystemAndFocusManager();
             }
 
             var switcher = new GameObject(typeof(T).Name);
             switcher.AddComponent<Button>();
             switcher.AddComponent<AtomicGenericFocusableControl>();
             var control = switcher.AddComponent<T>();
-            control.ValueControl = Child(switcher, "Value").AddComponent<Text>();
+            control.ValueControl = Child<Text>(switcher.transform, "Value");
             return control;
         }
 
         private InputSettingsMenu OpenInputSettings()
         {
             this.StartGame();
-            new GameObject("EventSystem").AddComponent<EventSystem>();
-            var prefabs = new GameObject("ControlsPrefabs").AddComponent<ControlsPrefabs>();
+            var prefabs = BuildUiScene();
 
             var entry = UnityHost.NewPrefab("InputSettingsEntry").AddComponent<InputSettingsEntry>();
-            entry.TextTitle = Child(entry.gameObject, "Title").AddComponent<Text>();
-            entry.TextKey = Child(entry.gameObject, "Key").AddComponent<Text>();
-            entry.TextKeyAlt = Child(entry.gameObject, "KeyAlt").AddComponent<Text>();
-            Child(entry.gameObject, "Edit").AddComponent<Button>();
+            entry.TextTitle = Child<Text>(entry.transform, "Title");
+            entry.TextKey = Child<Text>(entry.transform, "Key");
+            entry.TextKeyAlt = Child<Text>(entry.transform, "KeyAlt");
+            Child<Button>(entry.transform, "Edit");
 
             var menu = UnityHost.NewPrefab("InputSettingsMenu").AddComponent<ScrollRect>().gameObject.AddComponent<InputSettingsMenu>();
             menu.ScrollRect = menu.GetComponent<ScrollRect>();
             menu.InputSettingsEntryPrefab = entry;
-            menu.ParentForControlsEntries = Child(menu.gameObject, "Entries").transform;
-            menu.ButtonCancel = Child(menu.gameObject, "Cancel").AddComponent<Button>();
-            menu.ButtonSave = Child(menu.gameObject, "Save").AddComponent<Button>();
+            menu.ParentForControlsEntries = Child(menu.transform, "Entries").transform;
+            menu.ButtonCancel = Child<Button>(menu.transform, "Cancel");
+            menu.ButtonSave = Child<Button>(menu.transform, "Save");
             prefabs.InputSettingsMenu = menu;
 
             var dialog = UnityHost.NewPrefab("InputKeybinderDialog").AddComponent<InputKeybinderDialog>();
-            dialog.Text = Child(dialog.gameObject, "Text").AddComponent<Text>();
-            Child(dialog.gameObject, "Ok").AddComponent<Button>();
+            dialog.Text = Child<Text>(dialog.transform, "Text");
+            Child<Button>(dialog.transform, "Ok");
             prefabs.InputKeybinderDialog = dialog;
 
             // The main menu that holds the options runs paused.
@@ -340,17 +314,15 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Loads the session's level, holding the EventSystem and ControlsPrefabs with an in-game
-        /// menu prefab.
+        /// Loads the session's level, holding the UI scene's singletons and an in-game menu prefab.
         /// </summary>
         private void EnterLevel()
         {
             GameSessionModel.CurrentSceneId = "Level1";
             Application.LoadLevel("Level1");
-            new GameObject("EventSystem").AddComponent<EventSystem>();
             var inGameMenu = UnityHost.NewPrefab("InGameMenu").AddComponent<InGameMenu>();
-            Child(Child(inGameMenu.gameObject, "Panel"), "Continue").AddComponent<Button>();
-            new GameObject("ControlsPrefabs").AddComponent<ControlsPrefabs>().InGameMenuPrefab = inGameMenu;
+            Child<Button>(Child(inGameMenu.transform, "Panel").transform, "Continue");
+            BuildUiScene().InGameMenuPrefab = inGameMenu;
         }
     }
 }

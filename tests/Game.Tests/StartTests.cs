@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Xml.Linq;
 using Assets.BelnoFen.Scripts;
 using Assets.BelnoFen.Scripts.Audio;
 using Assets.BelnoFen.Scripts.Input;
@@ -22,8 +21,7 @@ namespace Game.Tests
 
             this.StartGame();
 
-            var settings = XDocument.Load(this.SettingsFile).Root.Elements()
-                .ToDictionary(e => (string)e.Attribute("key"), e => (string)e.Attribute("value"));
+            var settings = this.ReadSettings();
             Assert.Equal("de_de", settings["Language"]);
             Assert.Equal("0.5", settings["VolumeMusic"]);
             Assert.Equal("Windowed", settings["ScreenMode"]);
