@@ -113,6 +113,8 @@ namespace Game.Tests
             Assert.False(this.player.IsRidingMount);
             Assert.Equal(50, this.player.DataObject.Health);
             Assert.Same(this.player, this.hud.Player);
+            Assert.Equal(100, GetField<Slider>(this.hud, "hpSlider").maxValue);
+            Assert.False(GetField<bool>(this.hud, "hpBarBlinking"));
             Assert.Same(this.player.transform, Object.FindObjectOfType<CameraMovementController>().Target);
             UnityHost.Frame();
             UnityHost.Collide(this.player.gameObject, enemy.gameObject, Vector2.right);
@@ -121,6 +123,7 @@ namespace Game.Tests
             var health = this.player.DataObject.Health;
             UnityHost.Collide(this.player.gameObject, enemy.gameObject, Vector2.right);
             Assert.Equal(health - 20, this.player.DataObject.Health);
+            Assert.True(GetField<bool>(this.hud, "hpBarBlinking"));
         }
 
         [Fact]
@@ -150,14 +153,20 @@ namespace Game.Tests
             var mount = GameSessionModel.MountModel;
             var enemy = Enemy<EnemyModel>(new Vector3(3, 0), 20, 20);
 
+            UnityHost.Press(KeyCode.RightArrow);
             Hold(KeyCode.Z);
             Assert.Equal(new Vector2(50, 30), mount.GetComponent<Rigidbody2D>().velocity);
             Assert.True(mount.DataObject.Immortal);
             Assert.Equal(1, Played(SoundWeapon.a_raptor_attack));
+            UnityHost.Seconds(0.1f);
+            Assert.Equal(50, mount.GetComponent<Rigidbody2D>().velocity.x);
             UnityHost.Trigger(mount.transform.FindChild("Claws").gameObject, enemy.gameObject);
             Assert.Equal(new Vector2(-25, 20), mount.GetComponent<Rigidbody2D>().velocity);
             Assert.Equal(12, enemy.DataObject.Health);
-            UnityHost.Seconds(0.6f);
+            UnityHost.Seconds(0.2f);
+            Assert.Equal(0, mount.GetComponent<Rigidbody2D>().velocity.x);
+            UnityHost.Seconds(0.25f);
+            Assert.Equal(12, mount.GetComponent<Rigidbody2D>().velocity.x, 2);
             Assert.False(mount.DataObject.Immortal);
             Assert.False(((MountRaptorModel)mount).AttackTriggerCollider.enabled);
         }
@@ -203,7 +212,7 @@ namespace Game.Tests
         public void AnEnemyWaitsForThePlayerThenPatrolsAroundItsStart()
         {
             this.StartLevel();
-            var enemy = Enemy<EnemyModel>(new Vector3(20, 0), 10, 20);
+            var enemy = Enemy<EnemyModel>(new Vector3(-20, 0), 10, 20);
             var mover = enemy.gameObject.AddComponent<EnemyMovementController>();
             mover.WaitForPlayer = true;
             mover.PlayerDetectDistance = 5;
@@ -211,12 +220,14 @@ namespace Game.Tests
             mover.Speed = 6;
 
             UnityHost.Seconds(0.5f);
-            Assert.Equal(20f, enemy.transform.position.x);
-            this.player.transform.position = new Vector3(16, 0);
+            Assert.Equal(-20f, enemy.transform.position.x);
+            this.player.transform.position = new Vector3(-24, 0);
             UnityHost.Seconds(0.5f);
-            Assert.True(enemy.transform.position.x > 22);
+            Assert.True(enemy.transform.position.x > -18);
             UnityHost.Seconds(0.75f);
-            Assert.InRange(enemy.transform.position.x, 17.5f, 19.5f);
+            Assert.InRange(enemy.transform.position.x, -22.5f, -20.5f);
+            UnityHost.Seconds(1f);
+            Assert.InRange(enemy.transform.position.x, -20.5f, -16.5f);
         }
 
         [Fact]
@@ -286,6 +297,7 @@ namespace Game.Tests
             Assert.True(this.player.IsRidingMount);
             Assert.Same(mount.transform, Object.FindObjectOfType<CameraMovementController>().Target);
             Assert.Same(mount, this.hud.Player);
+            Assert.Equal(60, GetField<Slider>(this.hud, "hpSlider").maxValue);
             Assert.Equal(1, GameSessionModel.TempMounts["Ankilo"]);
             Assert.Same(fireball.WeaponIcon, this.hud.transform.FindChild("MountWeaponIcon").GetComponent<Image>().sprite);
             Assert.Equal(1, Played(SoundAction.d_generic_pickup_01));

@@ -155,9 +155,8 @@ namespace Assets.BelnoFen.Scripts.Controllers.Movements.EnemiesMovementControlle
             }
             else
             {
-                // Only the sign of x matters after normalising. For a start x of -3 with distance
-                // 1 this is (-2, 0), which turns into (-1, 0) and flips the patrol.
-                Distance = new Vector2(startPosition.x + MovingDistance, 0);
+                // The step points right; direction turns it at either end.
+                Distance = Vector2.right;
 
                 if (this.transform.position.x >= this.startPosition.x + this.MovingDistance 
                     || !this.EnemyModel.IsGrounded)
