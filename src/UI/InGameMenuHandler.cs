@@ -11,10 +11,15 @@ namespace Assets.BelnoFen.Scripts.UI
 
         private void Update()
         {
-            // The Start key opens a menu, or passes the key to the open one. currentMenu turns
-            // null again after the menu object is destroyed.
+            // The Start key opens a menu, or passes the key to the open one, also one that focus
+            // loss opened. currentMenu turns null again after the menu object is destroyed.
             if (GameInput.IsGameKeyDown(GameKey.Start))
             {
+                if (this.currentMenu == null)
+                {
+                    this.currentMenu = FindObjectOfType<BaseInGameMenu>();
+                }
+
                 if (this.currentMenu != null)
                 {
                     this.currentMenu.OnMenuKey();

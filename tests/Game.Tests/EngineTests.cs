@@ -6,6 +6,7 @@ using System.Threading;
 using Assets.BelnoFen.GameEngine.Common;
 using Assets.BelnoFen.GameEngine.Common.GenericInput;
 using Assets.BelnoFen.GameEngine.Common.Logging;
+using Assets.BelnoFen.GameEngine.Common.Unity.Audio;
 using Assets.BelnoFen.GameEngine.Common.Unity.MonoBehaviours;
 using Assets.BelnoFen.GameEngine.Common.VirtualFileSystem;
 using Assets.BelnoFen.Scripts;
@@ -52,17 +53,20 @@ namespace Game.Tests
         [Theory]
         [InlineData("Bogus")]
         [InlineData("99")]
-        public void HandEditedSettingsSkipUnknownKeysAndGiveDefaultsForTextThatIsNoEnumValue(string severity)
+        public void HandEditedSettingsSkipUnknownKeysAndGiveDefaultsForTextThatIsNoEnumValueOrNoNumber(string severity)
         {
             this.WriteSettings(
                 "<Settings><Setting key=\"Removed\" value=\"1\" /><Setting key=\"Language\" value=\"en_us\" />"
-                + "<Setting key=\"VolumeMusic\" value=\"0.1\" /><Setting key=\"MinLogSeverity\" value=\"" + severity + "\" /></Settings>");
+                + "<Setting key=\"VolumeMusic\" value=\"0.1\" /><Setting key=\"VolumeSound\" value=\"loud\" />"
+                + "<Setting key=\"MinLogSeverity\" value=\"" + severity + "\" /></Settings>");
 
             this.StartGame();
 
             Assert.False(GameInitialization.IsRequiresLanguageSelection);
             Assert.Equal("0.1", Global.Config[AudioSetting.VolumeMusic]);
             Assert.Equal(LogSeverity.Important, Global.Logger.MinSeverityToLog);
+            Assert.Equal(1f, AudioSystem.Instance.VolumeSound);
+            Assert.NotNull(Global.VirtualFileSystemProvider);
         }
 
         [Fact]

@@ -44,6 +44,11 @@ namespace Game.Tests
             var current = EventSystem.current.currentSelectedGameObject.GetComponent<MapNodeControl>();
             Assert.Equal("Node #2", current.name);
             Assert.Same(this.nodePrefab.SpriteFocused, current.GetComponent<Image>().sprite);
+            var first = map.PanelNodes.GetChild(0).GetComponent<MapNodeControl>().Button;
+            Assert.Equal(Navigation.Mode.Explicit, first.navigation.mode);
+            Assert.Same(current.Button, first.navigation.selectOnRight);
+            Assert.Same(current.Button, first.navigation.selectOnUp);
+            Assert.Same(first, current.Button.navigation.selectOnLeft);
 
             map.PanelNodes.GetChild(0).GetComponent<MapNodeControl>().OnClick();
 
@@ -64,6 +69,7 @@ namespace Game.Tests
             Assert.Equal(new[] { "Link #1->2", "Link #2->3" }, Names(map.PanelLinks));
             Assert.Equal("Node #3", EventSystem.current.currentSelectedGameObject.name);
             var finished = map.PanelNodes.GetChild(1).GetComponent<MapNodeControl>();
+            Assert.Same(map.PanelNodes.GetChild(2).GetComponent<Button>(), finished.Button.navigation.selectOnRight);
             Assert.Same(this.nodePrefab.SpriteFinished, finished.GetComponent<Image>().sprite);
             finished.OnClick();
             Assert.Equal("Map", Application.loadedLevelName);

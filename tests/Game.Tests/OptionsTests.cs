@@ -203,7 +203,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LosingFocusInALevelMutesAndOpensTheInGameMenuOnceAndRegainingUnmutes()
+        public void LosingFocusInALevelMutesAndOpensTheInGameMenuOnceRegainingUnmutesAndStartClosesThatMenu()
         {
             this.StartGame();
             this.EnterLevel();
@@ -220,6 +220,10 @@ namespace Game.Tests
 
             Assert.False(AudioSystem.Instance.MuteSounds);
             Assert.False(AudioSystem.Instance.MuteMusic);
+            Hold(KeyCode.Escape);
+            UnityHost.Frame();
+            Assert.Empty(Object.FindObjectsOfType<InGameMenu>());
+            Assert.Equal(1f, Time.timeScale);
         }
 
         [Fact]
@@ -314,12 +318,14 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Loads the session's level, holding the UI scene's singletons and an in-game menu prefab.
+        /// Loads the session's level, holding the UI scene's singletons, the menu key handler and an
+        /// in-game menu prefab.
         /// </summary>
         private void EnterLevel()
         {
             GameSessionModel.CurrentSceneId = "Level1";
             Application.LoadLevel("Level1");
+            new GameObject("InGameMenuHandler").AddComponent<InGameMenuHandler>();
             var inGameMenu = UnityHost.NewPrefab("InGameMenu").AddComponent<InGameMenu>();
             Child<Button>(Child(inGameMenu.transform, "Panel").transform, "Continue");
             BuildUiScene().InGameMenuPrefab = inGameMenu;

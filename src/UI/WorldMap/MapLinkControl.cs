@@ -54,6 +54,7 @@ namespace Assets.BelnoFen.Scripts.UI.WorldMap
             // right of source gives atan2(0, -dx) = PI, so PI - PI = 0 degrees.
             angleRad = +Mathf.PI - angleRad;
             this.rectTransform.rotation = Quaternion.Euler(0, 0, Mathf.Rad2Deg * angleRad);
+            this.SetupNavigation(fromNodeControl, toNodeControl, angleRad);
 
             var image = this.GetComponent<Image>();
             image.sprite = isCompleted ? this.SpriteCompleted : this.SpriteNotCompleted;
