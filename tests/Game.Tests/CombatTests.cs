@@ -153,12 +153,14 @@ namespace Game.Tests
             var mount = GameSessionModel.MountModel;
             var enemy = Enemy<EnemyModel>(new Vector3(3, 0), 20, 20);
 
-            UnityHost.Press(KeyCode.RightArrow);
             Hold(KeyCode.Z);
             Assert.Equal(new Vector2(50, 30), mount.GetComponent<Rigidbody2D>().velocity);
             Assert.True(mount.DataObject.Immortal);
             Assert.Equal(1, Played(SoundWeapon.a_raptor_attack));
             UnityHost.Seconds(0.1f);
+            Assert.Equal(50, mount.GetComponent<Rigidbody2D>().velocity.x);
+            UnityHost.Press(KeyCode.RightArrow);
+            UnityHost.Seconds(0.05f);
             Assert.Equal(50, mount.GetComponent<Rigidbody2D>().velocity.x);
             UnityHost.Trigger(mount.transform.FindChild("Claws").gameObject, enemy.gameObject);
             Assert.Equal(new Vector2(-25, 20), mount.GetComponent<Rigidbody2D>().velocity);

@@ -91,8 +91,9 @@ namespace Assets.BelnoFen.Scripts.Controllers.Movements.Environment
                 movementController.gameObject.GetComponent<Animator>().SetBool("isMoving", false);
             }
 
-            // With no input, horizontal motion stops at once and vertical velocity is kept.
-            if (movementController.IsMoving == false)
+            // With no input, horizontal motion stops at once and vertical velocity is kept; a
+            // lunge or knock-back that took the controls keeps its motion.
+            if (movementController.IsMoving == false && movementController.Player.CanMove)
             {
                 movementController.PlayerRigidbody2D.velocity = new Vector2(0, movementController.PlayerRigidbody2D.velocity.y);
             }
