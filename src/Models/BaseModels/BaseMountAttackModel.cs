@@ -142,6 +142,19 @@ namespace Assets.BelnoFen.Scripts.Models.BaseModels
         }
 
         /// <summary>
+        /// Subscribes again when a disabled weapon is enabled; Start removes this subscription
+        /// before it adds its own, so a weapon is subscribed once.
+        /// </summary>
+        public void OnEnable()
+        {
+            if (!SceneSingleton<WeaponManager>.Instance)
+                return;
+
+            SceneSingleton<WeaponManager>.Instance.ProjectileDestroyed -= this.ReduceProjectileCounter;
+            SceneSingleton<WeaponManager>.Instance.ProjectileDestroyed += this.ReduceProjectileCounter;
+        }
+
+        /// <summary>
         /// Only MountProjectile objects count; the counter never goes below zero, and attacks
         /// resume at zero.
         /// </summary>
@@ -160,12 +173,12 @@ namespace Assets.BelnoFen.Scripts.Models.BaseModels
         }
 
         /// <summary>
-        /// Subscribes in Start and unsubscribes in OnDisable, so enabling again without a fresh
-        /// Start leaves it unsubscribed.
+        /// Subscribes in Start and OnEnable and unsubscribes in OnDisable.
         /// </summary>
         public virtual void Start()
         {
             this.cachedTransform = this.transform;
+            SceneSingleton<WeaponManager>.Instance.ProjectileDestroyed -= this.ReduceProjectileCounter;
             SceneSingleton<WeaponManager>.Instance.ProjectileDestroyed += this.ReduceProjectileCounter;
         }
 

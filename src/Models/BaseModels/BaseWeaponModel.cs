@@ -70,6 +70,19 @@ namespace Assets.BelnoFen.Scripts.Models.BaseModels
         }
 
         /// <summary>
+        /// Subscribes again when a disabled weapon is enabled; Start removes this subscription
+        /// before it adds its own, so a weapon is subscribed once.
+        /// </summary>
+        public void OnEnable()
+        {
+            if (WeaponManager.Instance)
+            {
+                WeaponManager.Instance.ProjectileDestroyed -= ReduceProjectileCounter;
+                WeaponManager.Instance.ProjectileDestroyed += ReduceProjectileCounter;
+            }
+        }
+
+        /// <summary>
         /// Only objects tagged PlayerWeapon free a slot, and the counter never goes below zero, so
         /// extra destroy events cannot create spare throws.
         /// </summary>
@@ -90,6 +103,7 @@ namespace Assets.BelnoFen.Scripts.Models.BaseModels
         {
             cachedTransform = transform;
             // Subscribing here assumes WeaponManager.Instance already exists when Start runs.
+            WeaponManager.Instance.ProjectileDestroyed -= ReduceProjectileCounter;
             WeaponManager.Instance.ProjectileDestroyed += ReduceProjectileCounter;
         }
 

@@ -28,6 +28,11 @@ namespace Assets.BelnoFen.Scripts.Models.Enemies
         private Collider2D enemyCollider2D;
 
         /// <summary>
+        /// Set by the first Die call that finds the enemy dead, so its removal starts once.
+        /// </summary>
+        protected bool isDying;
+
+        /// <summary>
         /// Stores the first collider on DetectLayerMask inside the radius, or null when there is
         /// none; subclasses read playerDetector after this call.
         /// </summary>
@@ -38,12 +43,13 @@ namespace Assets.BelnoFen.Scripts.Models.Enemies
 
         /// <summary>
         /// Called every frame from Update, so an enemy is removed 0.1 seconds after IsDead becomes
-        /// true.
+        /// true; the destroy animation and the removal start once.
         /// </summary>
         public override void Die ()
         {
-            if (DataObject.IsDead)
+            if (DataObject.IsDead && !isDying)
             {
+                isDying = true;
                 EffectDestroyThingController.Instance.ShowDestroyAnimation (gameObject);
                 Destroy (gameObject, .1f);
             }

@@ -45,7 +45,7 @@ namespace Assets.BelnoFen.Scripts.Models.Enemies.Monsters
                 Debug.Break ();
             }
 
-            float nextXThornPosition = -1.0f;
+            float nextXThornPosition = -thornsOffsetX;
             float nextYThornPosition = 0.0f;
 
             // The spawn count comes from thornsQty (ProjectilesQty of the thorn prefab, or 10 in
@@ -61,17 +61,18 @@ namespace Assets.BelnoFen.Scripts.Models.Enemies.Monsters
                 Rigidbody2D thornsRigidBody = addThorns.GetComponent <Rigidbody2D>();
 
                 // Integer division splits the thorns into groups of the divider size; with divider
-                // 3, i 0 to 5 drift x by +0.2 and later ones by -0.2, while y turns negative from
-                // i 3 onwards.
+                // 3, i 0 to 5 drift x by +0.2 and later ones by -0.2, while y drifts by the y
+                // offset and turns negative from i 3 onwards.
                 nextXThornPosition += i / divider > 1 ? -0.2f : 0.2f;
-                nextYThornPosition += i / divider >= 1 ? -0.05f : 0.05f;
+                nextYThornPosition += i / divider >= 1 ? -thornsOffsetY : thornsOffsetY;
 
-                // Impulse is (x offset plus or minus 0.1 random, y offset + 1.2) times 100.
+                // Impulse is (x offset plus or minus 0.1 random, y offset + 1.2) times the thorns'
+                // speed.
                 thornsRigidBody.AddForce (new Vector2
                 {
                     x = nextXThornPosition + MathUtilities.RandomFloat (-0.1f, 0.1f) ,
                     y = nextYThornPosition + 1.2f
-                } * 100 , ForceMode2D.Impulse);
+                } * thornsSpeed , ForceMode2D.Impulse);
             }
         }
 
@@ -96,13 +97,14 @@ namespace Assets.BelnoFen.Scripts.Models.Enemies.Monsters
         }
 
         /// <summary>
-        /// Overrides the base removal: a dead creeper explodes instead, and Deathrattle destroys it
-        /// 0.3 seconds after it is called.
+        /// Overrides the base removal: a dead creeper explodes once instead, and Deathrattle
+        /// destroys it 0.3 seconds after it is called.
         /// </summary>
         public override void Die ()
         {
-            if (DataObject.IsDead)
+            if (DataObject.IsDead && !isDying)
             {
+                isDying = true;
                 CanMove = false;
                 Explode ();
             }

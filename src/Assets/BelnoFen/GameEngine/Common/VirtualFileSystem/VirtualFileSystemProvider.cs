@@ -49,7 +49,16 @@ namespace Assets.BelnoFen.GameEngine.Common.VirtualFileSystem
 
         public VirtualFileSystemProvider(string coreModPackFilepath, string[] modsPacksFilePaths)
         {
-            this.Init(coreModPackFilepath, modsPacksFilePaths);
+            try
+            {
+                this.Init(coreModPackFilepath, modsPacksFilePaths);
+            }
+            catch
+            {
+                // No instance reaches the caller, so the archives opened so far are closed here.
+                this.Dispose();
+                throw;
+            }
         }
 
         public string CurrentCoreModFilepath { get; private set; }
@@ -249,13 +258,12 @@ namespace Assets.BelnoFen.GameEngine.Common.VirtualFileSystem
 
         private void AddZipFile(string filepath)
         {
-            // The archive is opened before the duplicate check, so a duplicate path leaves that
-            // opened archive undisposed when it throws.
-            var zipFile = ZipArchive.Open(filepath);
             if (this.zipFiles.ContainsKey(filepath))
             {
                 throw new Exception("Already added file: " + filepath);
             }
+
+            var zipFile = ZipArchive.Open(filepath);
 
             this.zipFiles.Add(filepath, zipFile);
 

@@ -18,11 +18,12 @@ namespace Assets.BelnoFen.GameEngine.Common.VirtualFileSystem
         }
 
         /// <summary>
-        /// Finalizer releases the archive if the caller never disposes the stream.
+        /// A stream the caller never disposes leaves the entry stream and the archive to their own
+        /// finalizers.
         /// </summary>
         ~ZipArchiveDisposeStreamWrapper()
         {
-            this.Dispose();
+            this.Dispose(false);
         }
 
         public override bool CanRead => this.stream.CanRead;
@@ -67,8 +68,8 @@ namespace Assets.BelnoFen.GameEngine.Common.VirtualFileSystem
         }
 
         /// <summary>
-        /// Closes the entry stream before its archive. The flag makes repeated Dispose calls,
-        /// including one from the finalizer, do nothing.
+        /// Closes the entry stream before its archive, unless called from the finalizer. The flag
+        /// makes repeated Dispose calls do nothing.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
@@ -79,8 +80,12 @@ namespace Assets.BelnoFen.GameEngine.Common.VirtualFileSystem
             }
 
             this.IsDisposed = true;
-            this.stream.Dispose();
-            this.zipArchive.Dispose();
+            if (disposing)
+            {
+                this.stream.Dispose();
+                this.zipArchive.Dispose();
+            }
+
             base.Dispose(disposing);
             // Finalization is no longer needed once disposal has run.
             GC.SuppressFinalize(this);
