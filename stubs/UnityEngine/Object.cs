@@ -80,4 +80,13 @@ namespace UnityEngine
         DontSave = 52,
         HideAndDontSave = 61
     }
+
+    /// <summary>What the engine throws when a destroyed object is used.</summary>
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message)
+            : base(message)
+        {
+        }
+    }
 }

@@ -31,9 +31,11 @@ namespace UnityEngine
             set => localScaleValue = value;
         }
 
+        /// <summary>Throws MissingReferenceException once destroyed, as the engine does.</summary>
         public Vector3 position
         {
-            get => parentTransform == null ? localPositionValue : parentTransform.TransformPoint(localPositionValue);
+            get => destroyed ? throw new MissingReferenceException("The object of type 'Transform' has been destroyed but you are still trying to access it.")
+                : parentTransform == null ? localPositionValue : parentTransform.TransformPoint(localPositionValue);
             set => localPositionValue = parentTransform == null ? value : parentTransform.InverseTransformPoint(value);
         }
 

@@ -194,8 +194,10 @@ namespace UnityEngine
         /// <summary>a gets a Collision2D naming b with contact normal <paramref name="normal"/>, b one naming a with the opposite normal.</summary>
         public static void Collide(GameObject a, GameObject b, Vector2 normal, string message = "OnCollisionEnter2D")
         {
-            a.SendMessage(message, new Collision2D(a, b, normal));
-            b.SendMessage(message, new Collision2D(b, a, -normal));
+            var toA = new Collision2D(a, b, normal);
+            var toB = new Collision2D(b, a, -normal);
+            a.SendMessage(message, toA);
+            b.SendMessage(message, toB);
         }
 
         /// <summary>a gets b's Collider2D and b gets a's.</summary>

@@ -86,6 +86,7 @@ namespace Game.Tests
             Assert.Empty(Thrown<WeaponBoomerangModel>());
             Tap(KeyCode.X);
             Assert.Single(Thrown<WeaponBoomerangModel>());
+            Assert.Empty(UnityHost.Exceptions);
         }
 
         [Fact]
@@ -171,8 +172,10 @@ namespace Game.Tests
             Assert.Equal(new Vector2(-25, 20), mount.GetComponent<Rigidbody2D>().velocity);
             Assert.Equal(12, enemy.DataObject.Health);
             UnityHost.Seconds(0.2f);
+            Assert.Equal(-25, mount.GetComponent<Rigidbody2D>().velocity.x);
+            UnityHost.Seconds(0.12f);
             Assert.Equal(0, mount.GetComponent<Rigidbody2D>().velocity.x);
-            UnityHost.Seconds(0.25f);
+            UnityHost.Seconds(0.13f);
             Assert.Equal(12, mount.GetComponent<Rigidbody2D>().velocity.x, 2);
             Assert.False(mount.DataObject.Immortal);
             Assert.False(((MountRaptorModel)mount).AttackTriggerCollider.enabled);

@@ -78,8 +78,12 @@ namespace Assets.BelnoFen.Scripts.DataObjects.BaseObjects
             get { return health == 0; }
             set
             {
-                // Sets health to 0 directly, raising neither HealthChanged nor Die.
-                health = 0;
+                // True sets health to 0 directly, raising neither HealthChanged nor Die; false
+                // leaves health as it is.
+                if (value)
+                {
+                    health = 0;
+                }
             }
         }
 

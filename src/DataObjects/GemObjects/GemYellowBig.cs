@@ -11,7 +11,7 @@ namespace Assets.BelnoFen.Scripts.DataObjects.GemObjects
         /// </summary>
         public GemYellowBig()
         {
-            Name = "Yellow Big Game";
+            Name = "Yellow Big Gem";
             GemValue = 3;
         }
     }

@@ -4,9 +4,9 @@ using Assets.BelnoFen.Scripts.Models.BaseModels;
 namespace Assets.BelnoFen.Scripts.Models.Objects.Egg
 {
     /// <summary>
-    /// The red egg model uses ObjectEggGreen as its data object.
+    /// Binds the red egg data object to the egg base.
     /// </summary>
-    public class EggRedModel : BaseEggModel<ObjectEggGreen>
+    public class EggRedModel : BaseEggModel<ObjectEggRed>
     {
     }
 }

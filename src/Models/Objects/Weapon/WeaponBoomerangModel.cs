@@ -59,9 +59,8 @@ namespace Assets.BelnoFen.Scripts.Models.Objects.Weapon
 
 		private void Update()
 		{
-			// ReferenceEquals skips Unity's destroyed-object check, so a destroyed projectile
-			// still gets past this guard.
-			if (ReferenceEquals(projectile, null))
+			// Unity's null check also stops here once the projectile is destroyed.
+			if (!projectile)
 			{
 				return;
 			}

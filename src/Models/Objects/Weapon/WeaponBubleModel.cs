@@ -66,7 +66,7 @@ namespace Assets.BelnoFen.Scripts.Models.Objects.Weapon
 
         private void FixedUpdate()
         {
-            if (ReferenceEquals(this.projectile, null))
+            if (!this.projectile)
             {
                 return;
             }

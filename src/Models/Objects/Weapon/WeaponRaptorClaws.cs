@@ -28,6 +28,7 @@ namespace Assets.BelnoFen.Scripts.Models.Objects.Weapon
 		private Rigidbody2D mountRigidbody2D;
 		private GameObject player;
 		private float jumpAttackDistance = 10f;
+		private IEnumerator resetVelocity;
 
 		public override BaseWeapon AbstractWeaponDataObject
 		{
@@ -155,14 +156,16 @@ namespace Assets.BelnoFen.Scripts.Models.Objects.Weapon
 		{
 			// Velocity is (50·dir, 30) for 0.3 s, then zeroed.
 			this.mountRigidbody2D.velocity = new Vector2(5f * this.direction, 3f) * this.jumpAttackDistance;
-			StartCoroutine(ResetVelocity(0.3f));
+			StartCoroutine(this.resetVelocity = ResetVelocity(0.3f));
 		}
 
 		private void JumpBack()
 		{
-			// Velocity is (-25·dir, 20), away from the facing side, for 0.3 s.
+			// Velocity is (-25·dir, 20), away from the facing side, for 0.3 s; the lunge's pending
+			// reset is cancelled so it does not cut the bounce short.
 			this.mountRigidbody2D.velocity = new Vector2(2.5f * -this.direction, 2f) * this.jumpAttackDistance;
-			StartCoroutine(ResetVelocity(0.3f));
+			StopCoroutine(this.resetVelocity);
+			StartCoroutine(this.resetVelocity = ResetVelocity(0.3f));
 		}
 
 		private void OnTriggerEnter2D(Collider2D collider2D)
