@@ -16,7 +16,7 @@ namespace Assets.BelnoFen.Scripts.UI
     {
         /// <summary>
         /// The stack grows each time the selection changes, and entries are removed only when they
-        /// are popped to restore focus.
+        /// are found destroyed while restoring focus.
         /// </summary>
         private readonly Stack<GameObject> focusHistory = new Stack<GameObject>(50);
 
@@ -31,8 +31,8 @@ namespace Assets.BelnoFen.Scripts.UI
 
             private set
             {
-                // Null and repeated assignments are ignored, so the history never gets consecutive
-                // duplicates. A null selection also never clears the current focus.
+                // Null and repeated assignments are ignored, so a selection that stays is not pushed
+                // again. A null selection also never clears the current focus.
                 if (value == null
                     || this.selectedObject == value)
                 {
@@ -86,17 +86,19 @@ namespace Assets.BelnoFen.Scripts.UI
 
         /// <summary>
         /// Destroyed objects compare equal to null in Unity. They are popped and discarded until a
-        /// live one is found.
+        /// live one is found, which stays in the history.
         /// </summary>
         private GameObject GetLastValidHistoryEntry()
         {
             while (this.focusHistory.Count > 0)
             {
-                GameObject lastElement = this.focusHistory.Pop();
+                GameObject lastElement = this.focusHistory.Peek();
                 if (lastElement != null)
                 {
                     return lastElement;
                 }
+
+                this.focusHistory.Pop();
             }
 
             return null;

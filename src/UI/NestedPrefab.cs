@@ -27,9 +27,10 @@ namespace Assets.BelnoFen.Scripts.UI
         {
             instance = Instantiate(Prefab);
             var instanceTransform = instance.transform;
-            // Parented under this object with a unit scale, so the instance takes this object's
-            // place in the layout.
+            // Parented under this object at its origin with a unit scale, so the instance takes
+            // this object's place in the layout.
             instanceTransform.parent = transform;
+            instanceTransform.localPosition = Vector3.zero;
             instanceTransform.localScale = Vector3.one;
         }
     }

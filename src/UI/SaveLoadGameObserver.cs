@@ -64,12 +64,8 @@ namespace Assets.BelnoFen.Scripts.UI {
 
             FileHelper.CreateDirectoryIfNotExists(dirPath);
 
-            // The old file is deleted before the new one is ready, so a failure while writing the
-            // temp file leaves the slot with no save.
-            FileHelper.DeleteFileIfExists(path);
-
-            // The whole document is written to a temp file first and then moved into place, so a
-            // partial write never lands at the save path.
+            // The whole document is written to a temp file first and then moved into place over the
+            // old save, so a failed or partial write never costs the slot its save.
             string filePathTemp = path + ".temp";
             xDoc.Save(filePathTemp);
 

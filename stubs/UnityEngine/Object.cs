@@ -17,6 +17,8 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t) => UnityHost.ScheduleDestroy(obj, t);
 
+        public static void DestroyImmediate(Object obj) => UnityHost.DestroyNow(obj);
+
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;

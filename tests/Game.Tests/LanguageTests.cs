@@ -53,6 +53,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LanguageMenuReplacesWhatTheGridHeldAndItsArrowsWrapWithinTheColumns()
+        {
+            this.UseCorePackageWithGerman("fr_fr", "es_es", "it_it", "pl_pl");
+            this.StartGame();
+            AddEventSystemAndFocusManager();
+            var grid = new GameObject("GridFlags").transform;
+            Child<Button>(grid, "Placeholder");
+            var menu = new GameObject("LanguageSelectionMenu").AddComponent<LanguageSelectionMenu>();
+            menu.FlagControlPrefab = NewFlagPrefab();
+            menu.GridFlags = grid;
+            UnityHost.Frame();
+
+            var buttons = grid.GetComponentsInChildren<Button>();
+            Assert.Equal(6, buttons.Length);
+            Assert.Equal(new[] { 3, 4, 5, 0, 1, 2 }, buttons.Select(b => Array.IndexOf<Selectable>(buttons, b.navigation.selectOnUp)));
+            Assert.Equal(new[] { 3, 4, 5, 0, 1, 2 }, buttons.Select(b => Array.IndexOf<Selectable>(buttons, b.navigation.selectOnDown)));
+        }
+
+        [Fact]
         public void TextControlShowsTheLanguagesTextInTheStyleAndFontTheManagerHolds()
         {
             var font = new Font();
@@ -123,9 +142,10 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Points the game at a copy of the core package that also holds a German language file.
+        /// Points the game at a copy of the core package that also holds a German language file,
+        /// and a file with no texts for each further language id.
         /// </summary>
-        private void UseCorePackageWithGerman()
+        private void UseCorePackageWithGerman(params string[] moreLanguages)
         {
             UnityHost.StreamingAssetsPath = Path.Combine(this.DataFolder, "Static");
             var package = Path.Combine(UnityHost.StreamingAssetsPath, "Mods", "Core.cpk");
@@ -137,6 +157,17 @@ namespace Game.Tests
                 writer.Write("<language id=\"de_de\" title=\"Deutsch\"><texts>"
                              + "<text key=\"LanguageSelectionScreen_SelectYourLanguage\">Wähle deine Sprache</text>"
                              + "</texts></language>");
+            }
+
+            using (var zip = ZipFile.Open(package, ZipArchiveMode.Update))
+            {
+                foreach (var id in moreLanguages)
+                {
+                    using (var writer = new StreamWriter(zip.CreateEntry("data/languages/" + id + ".xml").Open()))
+                    {
+                        writer.Write("<language id=\"" + id + "\" title=\"" + id + "\"><texts></texts></language>");
+                    }
+                }
             }
         }
     }

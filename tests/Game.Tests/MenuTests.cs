@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -16,7 +17,8 @@ using Object = UnityEngine.Object;
 namespace Game.Tests
 {
     /// <summary>
-    /// The main menu scene: its menus, save slots, extras, message boxes, focus and the scene fade.
+    /// The main menu scene: its menus, save slots, extras, message boxes, focus, nested prefabs and
+    /// the scene fade.
     /// </summary>
     public class MenuTests : GameTest
     {
@@ -179,6 +181,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASaveThatFailsToWriteKeepsTheSlotsLastSave()
+        {
+            this.StartGame();
+            GameSessionModel.GameSlotId = 2;
+            SaveGameDataContainer.Gems = 12;
+            SaveGameUtility.Save();
+            // A folder where the temp file goes makes writing it fail.
+            Directory.CreateDirectory(Path.Combine(PathHelper.GetAbsolutePathAtDynamicData("Saves"), "save2.sav.temp"));
+            SaveGameDataContainer.Gems = 13;
+
+            Assert.ThrowsAny<UnauthorizedAccessException>(() => SaveGameUtility.Save());
+
+            Assert.True(SaveGameUtility.Load());
+            Assert.Equal(12, SaveGameDataContainer.Gems);
+        }
+
+        [Fact]
         public void FreshProgressSavedAtOnceLoadsBackEmpty()
         {
             this.StartGame();
@@ -277,6 +296,14 @@ namespace Game.Tests
             UnityHost.Frame();
             Assert.True(IsFocused(second) && !IsFocused(first));
 
+            // A click on empty space, twice: the same control is selected again each time.
+            for (var i = 0; i < 2; i++)
+            {
+                EventSystem.current.SetSelectedGameObject(null);
+                UnityHost.Frames(2);
+                Assert.Same(second.gameObject, EventSystem.current.currentSelectedGameObject);
+            }
+
             Object.Destroy(second.gameObject);
             UnityHost.Frames(2);
 
@@ -295,6 +322,21 @@ namespace Game.Tests
             Assert.InRange(GUI.color.a, 0.9f, 0.999f);
             UnityHost.Seconds(1.3f);
             Assert.Equal(0f, GUI.color.a);
+        }
+
+        [Fact]
+        public void NestedPrefabPutsItsInstanceInItsOwnPlace()
+        {
+            var prefab = UnityHost.NewPrefab("Panel");
+            prefab.transform.position = new Vector3(5f, 5f, 0f);
+            var holder = new GameObject("Holder");
+            holder.SetActive(false);
+            holder.transform.position = new Vector3(100f, 50f, 0f);
+            holder.AddComponent<NestedPrefab>().Prefab = prefab;
+
+            holder.SetActive(true);
+
+            Assert.Equal(holder.transform.position, holder.transform.GetChild(0).position);
         }
 
         private static AtomicMessagebox Box()

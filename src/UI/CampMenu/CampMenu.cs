@@ -94,6 +94,7 @@ namespace Assets.BelnoFen.Scripts.UI.CampMenu
             // stock.
             if (GameInput.IsGameKeyDown(GameKey.Jump_C))
             {
+                PauseManager.UnpauseGame();
                 Application.LoadLevel("Map");
             }
         }
@@ -259,13 +260,11 @@ namespace Assets.BelnoFen.Scripts.UI.CampMenu
         private void ItemMountClickHandler(ICampItem obj)
         {
             this.ProcessIconSelection(obj, this.dictionaryMountsIcons);
-            // Clicking an unavailable item leaves the selection unchanged. A deselected item falls
-            // back to the first entry.
+            // Clicking an unavailable item leaves the selection unchanged.
             this.HolderMount.SelectedItem = this.dictionaryMountsIcons[obj]
                                                 .IsSelected
                                                     ? obj
-                                                    : this.dictionaryMountsIcons.First()
-                                                          .Key;
+                                                    : this.HolderMount.SelectedItem;
         }
 
         /// <summary>
@@ -278,8 +277,7 @@ namespace Assets.BelnoFen.Scripts.UI.CampMenu
             this.HolderWeapon.SelectedItem = this.dictionaryWeaponsIcons[obj]
                                                  .IsSelected
                                                      ? obj
-                                                     : this.dictionaryWeaponsIcons.First()
-                                                           .Key;
+                                                     : this.HolderWeapon.SelectedItem;
         }
 
         /// <summary>

@@ -42,9 +42,8 @@ namespace Assets.BelnoFen.Scripts.UI.LanguageSelection
         {
             // Wraps the position within a given row using the modulus
             const int countPerRow = 3;
-            // Math.Abs folds a negative column back into 0..2, so -1 maps to column 1 rather than
-            // wrapping to column 2.
-            var index = Math.Abs(indexInRow)%countPerRow;
+            // A negative column wraps too, so -1 maps to column 2.
+            var index = (indexInRow%countPerRow + countPerRow)%countPerRow;
             // The column is ignored beyond its remainder; e.g. indexInRow 5 in row 1 gives 1*3 + 2
             // = 5.
             index = rowIndex*countPerRow + index;
@@ -64,10 +63,10 @@ namespace Assets.BelnoFen.Scripts.UI.LanguageSelection
         
         private void Start()
         {
-            // Children are destroyed one frame late, so looping on childCount while always taking
-            // child 0 would never end if the object stayed a child.
+            // Children are destroyed at once, so childCount drops each time and the new flags
+            // below are the grid's only children.
             while (GridFlags.childCount > 0)
-                Destroy(GridFlags.GetChild(0).gameObject);
+                DestroyImmediate(GridFlags.GetChild(0).gameObject);
 
             var selectedLanguageDefinition = Global.Localization.CurrentLanguageXmlDefinition;
 
@@ -98,9 +97,8 @@ namespace Assets.BelnoFen.Scripts.UI.LanguageSelection
             var navs = new Navigation[rowCount];
             for (var i = 0; i < rowCount; i++)
                 navs[i] = new Navigation {mode = Navigation.Mode.Explicit};
-            // With 6 buttons this gives 2, one past the last real row (1); GetButton then clamps a
-            // wrap to that row onto the last button.
-            var maximumRowIndex = rowCount/3;
+            // With 6 buttons this gives 1, the last row; with 7 it gives 2, a short row.
+            var maximumRowIndex = (rowCount - 1)/3;
             for (var i = 0; i < rowCount; i++)
             {
                 var rowInfo = navs[i];
@@ -130,7 +128,7 @@ namespace Assets.BelnoFen.Scripts.UI.LanguageSelection
                 }
 
                 // From the top row, moving up wraps to the bottom row, which is clamped when that
-                // row is short or empty.
+                // row is short.
                 var subtractedRow = rowIndex - 1 >= 0 ? rowIndex - 1 : maximumRowIndex;
                 rowInfo.selectOnUp = GetButton(rows, i - 3, subtractedRow);
 

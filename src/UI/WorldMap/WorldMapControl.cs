@@ -57,10 +57,9 @@ namespace Assets.BelnoFen.Scripts.UI.WorldMap
                     continue;
                 }
 
-                // After a finish, a later node is skipped when any listed next-id differs from it,
-                // so with two or more next nodes all later nodes stay hidden.
+                // After a finish, a later node is skipped unless it is one of the listed next nodes.
                 if (xmlNode.Id > currentNode.Id && currentNode.NextNodesIds.Length > 0
-                    && Array.Exists(currentNode.NextNodesIds, id => id != xmlNode.Id))
+                    && !Array.Exists(currentNode.NextNodesIds, id => id == xmlNode.Id))
                 {
                     continue;
                 }
