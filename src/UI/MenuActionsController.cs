@@ -97,9 +97,9 @@ namespace Assets.BelnoFen.Scripts.UI
                 defaultSelectionObject = sliders.First().gameObject;
 
                 var returnButton = menu.GetComponentsInChildren<Button>().Last();
-                // Each time options opens, another listener is added to its last button, so
-                // listeners build up over repeated visits.
-                returnButton.onClick.AddListener(() => Return());
+                // The listener is removed before it is added, so repeated visits keep just one.
+                returnButton.onClick.RemoveListener(Return);
+                returnButton.onClick.AddListener(Return);
             }
             else
             {

@@ -111,6 +111,8 @@ namespace Assets.BelnoFen.Scripts.UI
                 if (!this.hpBarBlinking)
                 {
                     this.hpBarBlinking = true;
+                    // A blink cleared less than a cycle ago may still be looping; only one runs.
+                    this.StopAllCoroutines();
                     this.StartCoroutine(this.HpBarBlinking());
                 }
             }
@@ -121,7 +123,8 @@ namespace Assets.BelnoFen.Scripts.UI
         }
 
         /// <summary>
-        /// Unsubscribes from HealthChanged to match the subscription in Start.
+        /// Unsubscribes from HealthChanged to match the subscription in Start; OnEnable subscribes
+        /// again. Disabling stops the blinking coroutine, so the flag is cleared with it.
         /// </summary>
         private void OnDisable()
         {
@@ -134,11 +137,17 @@ namespace Assets.BelnoFen.Scripts.UI
             {
                 this.playerModel.DataObject.HealthChanged -= this.HealthChangedHandler;
             }
+
+            this.hpBarBlinking = false;
         }
 
         private void OnEnable()
         {
             Instance = this;
+            if (playerModel != null)
+            {
+                this.playerModel.DataObject.HealthChanged += this.HealthChangedHandler;
+            }
         }
 
         private void Start()

@@ -39,10 +39,10 @@ namespace Assets.BelnoFen.Scripts.UI.Options
         {
             // Check if value has changed
             var newValue = slider.value/MaxValue;
-            // Equals boxes both floats, so this is an exact compare; any step the user makes
-            // changes the value, so OnValueChanged runs only on real moves.
-            if (Equals(CurrentValue, newValue)) return;
-            // The value written back is step/9, e.g. 4/9 ≈ 0.444, not what was read in at Start.
+            // The stored value is compared as the step Start gave the slider, so a value between
+            // steps such as 0.5 stays as it is and OnValueChanged runs only on real moves.
+            if (Equals(Mathf.Round(CurrentValue*MaxValue), slider.value)) return;
+            // The value written back is step/9, e.g. 4/9 ≈ 0.444.
             CurrentValue = newValue;
             OnValueChanged();
         }
