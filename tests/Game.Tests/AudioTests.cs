@@ -108,7 +108,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PlayerFallingWithNoGroundBelowPlaysTheFallSound()
+        public void PlayerFallingWithNoGroundBelowPlaysTheFallSoundAndTheMovementLoopResumesOnLanding()
         {
             this.StartGame();
             var player = new GameObject("Player");
@@ -119,16 +119,27 @@ namespace Game.Tests
             model.UpdateEnabled = false;
             player.AddComponent<PlayerMovementController>().UpdateEnabled = false;
             var source = player.AddComponent<AudioSource>();
-            player.AddComponent<SoundPlayerMovement>();
+            var sounds = player.AddComponent<SoundPlayerMovement>();
             player.SetActive(true);
 
             RunUntil(() => UnityHost.PlayedSounds.Any(p => p.Clip != null));
+            UnityHost.Frames(3);
 
-            var fall = UnityHost.PlayedSounds.First(p => p.Clip != null);
+            var fall = Assert.Single(UnityHost.PlayedSounds, p => p.Clip != null);
             Assert.Same(source, fall.Source);
             Assert.False(fall.Loop);
             Assert.Equal("data/sounds/blank.wav", fall.Clip.name);
             Assert.True(Time.time >= 0.5f);
+
+            // The fall clip takes over the movement loop; after landing the loop starts again.
+            sounds.IsPlaying = true;
+            UnityHost.Frame();
+            Assert.False(source.loop);
+            model.IsGrounded = true;
+            UnityHost.Frame();
+            sounds.IsPlaying = true;
+            Assert.True(source.isPlaying);
+            Assert.True(source.loop);
         }
 
         [Fact]

@@ -233,6 +233,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ACrabHopsOnceThenRestsBeforeItsNextHop()
+        {
+            this.StartLevel();
+            var crab = Enemy<EnemyCrabModel>(new Vector3(-20, 0), 10, 20);
+            crab.gameObject.AddComponent<EnemyCrabMovementController>();
+            var body = crab.GetComponent<Rigidbody2D>();
+
+            UnityHost.Seconds(1f);
+            Assert.Equal(new Vector2(-2, 1), body.velocity);
+            body.velocity = Vector2.zero;
+            UnityHost.Seconds(6.5f);
+            Assert.Equal(Vector2.zero, body.velocity);
+            UnityHost.Seconds(1f);
+            Assert.Equal(new Vector2(-2, 1), body.velocity);
+        }
+
+        [Fact]
         public void APolypShootsThePlayerItsShotAndBodyHurtAndAKilledPolypIsRemoved()
         {
             this.StartLevel();

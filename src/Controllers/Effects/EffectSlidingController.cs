@@ -33,8 +33,12 @@ namespace Assets.BelnoFen.Scripts.Controllers.Effects
         {
             if (collision2D.gameObject.tag == "Player")
             {
-                // Exit only clears the flag; the ice controller stays set until other code
-                // replaces it.
+                // Leaving the ice gives the player the default ground back.
+                if (this.slidingEnabled && this.player.MovementController.EnvironmentMovementController == IceMovementController.Instance)
+                {
+                    this.player.MovementController.EnvironmentMovementController = DefaultMovementController.Instance;
+                }
+
                 this.slidingEnabled = false;
             }
         }

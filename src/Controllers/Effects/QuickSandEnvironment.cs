@@ -8,15 +8,15 @@ namespace Assets.BelnoFen.Scripts.Controllers.Effects
     {
         /// <summary>
         /// Checks the collider's own object first, then its parent, for child colliders of the
-        /// player. A collider with no parent throws here.
+        /// player. A collider with no parent is no player.
         /// </summary>
         private void OnTriggerStay2D(Collider2D collider2D)
         {
             var player = collider2D.GetComponent<PlayerModel>()
-                         ?? collider2D.transform.parent.GetComponent<PlayerModel>();
+                         ?? collider2D.transform.parent?.GetComponent<PlayerModel>();
 
             // The Raptor is immune, and so is any non-player. For them the trigger turns solid,
-            // which stops this callback for good.
+            // which stops this callback until they leave it.
             if (player != null && player.DataObject.Name != "Raptor")
             {
                 player.MovementController.EnvironmentMovementController = QuicksandMovementController.Instance;
@@ -25,6 +25,27 @@ namespace Assets.BelnoFen.Scripts.Controllers.Effects
             {
                 this.GetComponent<Collider2D>().isTrigger = false;
             }
+        }
+
+        /// <summary>
+        /// A player leaving the quicksand walks on default ground again.
+        /// </summary>
+        private void OnTriggerExit2D(Collider2D collider2D)
+        {
+            var player = collider2D.GetComponent<PlayerModel>()
+                         ?? collider2D.transform.parent?.GetComponent<PlayerModel>();
+            if (player != null && player.MovementController.EnvironmentMovementController == QuicksandMovementController.Instance)
+            {
+                player.MovementController.EnvironmentMovementController = DefaultMovementController.Instance;
+            }
+        }
+
+        /// <summary>
+        /// What stood on the solid quicksand has left it, so it is a trigger again.
+        /// </summary>
+        private void OnCollisionExit2D(Collision2D collision2D)
+        {
+            this.GetComponent<Collider2D>().isTrigger = true;
         }
     }
 }

@@ -175,10 +175,13 @@ namespace Assets.BelnoFen.Scripts.Controllers.Movements
                 environmentMovementController.MoveDown(this);
             }
 
-            // This is assigned every step, but the setter ignores repeats, so Apply runs only when
-            // the water state flips. Any other environment assigned since the last step is
-            // replaced here.
-            EnvironmentMovementController = isInWater ? (IEnvironmentMovementController)UnderwaterMovementController.Instance : DefaultMovementController.Instance;
+            // This is assigned every step in water and once on leaving it, and the setter ignores
+            // repeats, so Apply runs only when the water state flips. Any other environment
+            // assigned on land stays until its surface gives the default back.
+            if (isInWater || environmentMovementController == UnderwaterMovementController.Instance)
+            {
+                EnvironmentMovementController = isInWater ? (IEnvironmentMovementController)UnderwaterMovementController.Instance : DefaultMovementController.Instance;
+            }
         }
 
         private void ProcessJump()

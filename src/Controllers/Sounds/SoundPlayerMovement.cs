@@ -86,9 +86,13 @@ namespace Assets.BelnoFen.Scripts.Controllers.Sounds
             if (!playerMovementController.Player.IsGrounded
                 && Time.time - playerMovementController.Player.TakeOffTime >= fallPlayDelay)
             {
-                // Only when nothing on mask 16896 lies within 30 units below.
-                if (!Physics2D.Raycast(transform.position, -Vector2.up, 30, 16896).collider)
+                // Only when nothing on mask 16896 lies within 30 units below, and not while the
+                // fall clip, the one clip that does not loop, is still playing.
+                if (!Physics2D.Raycast(transform.position, -Vector2.up, 30, 16896).collider
+                    && (audioSource.loop || !audioSource.isPlaying))
                 {
+                    // The movement loop stops here, so the next IsPlaying = true starts it again.
+                    isPlaying = false;
                     audioSource.clip = fallDownAudioClip;
                     audioSource.loop = false;
                     audioSource.Play();

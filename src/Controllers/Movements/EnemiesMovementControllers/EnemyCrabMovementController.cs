@@ -4,8 +4,8 @@ using UnityEngine;
 namespace Assets.BelnoFen.Scripts.Controllers.Movements.EnemiesMovementControllers
 {
     /// <summary>
-    /// Jumps forward in one impulse each time IsMoving is true, since the base Update calls Move
-    /// every frame.
+    /// Jumps forward in one impulse each time IsMoving turns true; the base Update calls Move every
+    /// frame.
     /// </summary>
     public class EnemyCrabMovementController : EnemyMovementController
     {
@@ -16,11 +16,11 @@ namespace Assets.BelnoFen.Scripts.Controllers.Movements.EnemiesMovementControlle
         }
 
         /// <summary>
-        /// The same jump is repeated every frame for as long as IsMoving stays true.
+        /// One jump clears IsMoving, so the next frames wait for the timer to set it again.
         /// </summary>
         public override void Move()
         {
-            if (!this.EnemyModel.CanMove)
+            if (!this.EnemyModel.CanMove || !this.IsMoving)
             {
                 return;
             }
@@ -32,13 +32,13 @@ namespace Assets.BelnoFen.Scripts.Controllers.Movements.EnemiesMovementControlle
             // y is MovingDistance squared times Speed: with distance 1 and speed 1 the impulse is
             // (±2, 1).
             this.EnemyRigidbody2D.AddForce(new Vector2(jumpVector.x * isFacingRight, jumpVector.y * this.MovingDistance) * this.Speed, ForceMode2D.Impulse);
+            this.IsMoving = false;
 
             this.StartCoroutine(this.WaitForMoving());
         }
 
         /// <summary>
-        /// Each Move starts another of these timers, so several overlap and flip IsMoving out of
-        /// step.
+        /// Each jump starts one of these timers, which sets IsMoving again 8 seconds after it.
         /// </summary>
         private IEnumerator WaitForMoving()
         {
