@@ -18,14 +18,14 @@ namespace Assets.BelnoFen.Scripts.Controllers.Objects
 
         private void DroppFood()
         {
-            // Without a DropItem, the bush only swaps its sprite and is never marked harvested, so
-            // every later hit replays the sound.
+            // Without a DropItem, the bush only swaps its sprite.
             if (DropItem)
             {
                 // The item appears 3 units above the bush.
                 Instantiate(DropItem, new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + offset), Quaternion.identity);
-                isHarvested = true;
             }
+
+            isHarvested = true;
 
             gameObject.GetComponent<SpriteRenderer>().sprite = EmptyBush;
         }

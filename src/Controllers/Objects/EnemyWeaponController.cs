@@ -3,7 +3,8 @@ using UnityEngine;
 namespace Assets.BelnoFen.Scripts.Controllers.Objects
 {
     /// <summary>
-    /// An enemy projectile that is removed on its first collision of any kind.
+    /// An enemy projectile that is removed on its first collision of any kind when
+    /// DestroyOnCollision is set.
     /// </summary>
     public class EnemyWeaponController : MonoBehaviour
     {
@@ -34,7 +35,10 @@ namespace Assets.BelnoFen.Scripts.Controllers.Objects
 
         private void OnCollisionEnter2D(Collision2D collision2D)
         {
-            DestroyProjectile();
+            if (DestroyOnCollision)
+            {
+                DestroyProjectile();
+            }
         }
     }
 }

@@ -52,6 +52,7 @@ namespace Assets.BelnoFen.Scripts.Controllers.Objects
         {
             yield return new WaitForSeconds(StartDelayTime);
             CreateProjectile();
+            ThrowProjectile();
         }
 
         private IEnumerator NextSpawnDelay()

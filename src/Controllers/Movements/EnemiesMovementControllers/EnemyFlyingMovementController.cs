@@ -32,7 +32,7 @@ namespace Assets.BelnoFen.Scripts.Controllers.Movements.EnemiesMovementControlle
                 return;
             }
 
-            this.PlayAnimation("Moving");
+            this.PlayAnimation("Moving", BoolState);
 
             switch (this.MovementType)
             {
