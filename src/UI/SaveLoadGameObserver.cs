@@ -64,10 +64,13 @@ namespace Assets.BelnoFen.Scripts.UI {
 
             FileHelper.CreateDirectoryIfNotExists(dirPath);
 
-            // The whole document is written to a temp file first and then moved into place over the
-            // old save, so a failed or partial write never costs the slot its save.
+            // The whole document is written to a temp file first; only then is the old save deleted
+            // and the temp file moved into place, so a failed or partial write never costs the slot
+            // its save.
             string filePathTemp = path + ".temp";
             xDoc.Save(filePathTemp);
+
+            FileHelper.DeleteFileIfExists(path);
 
             FileHelper.MoveFile(filePathTemp, path, true);
         }
