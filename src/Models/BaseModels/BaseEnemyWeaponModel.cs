@@ -28,7 +28,7 @@ namespace Assets.BelnoFen.Scripts.Models.BaseModels
 
         public override BaseWeapon AbstractWeaponDataObject
         {
-            get { return (BaseWeapon)this.DataObject; }
+            get { return this.DataObject; }
         }
 
         /// <summary>

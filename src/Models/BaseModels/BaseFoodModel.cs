@@ -23,7 +23,7 @@ namespace Assets.BelnoFen.Scripts.Models.BaseModels
 
         public BaseFood AbstractFoodDataObject
         {
-            get { return (BaseFood)this.DataObject; }
+            get { return this.DataObject; }
         }
 
         #endregion

@@ -17,7 +17,7 @@ namespace Assets.BelnoFen.Scripts.Models.BaseModels
 
         public BaseGem AbstractGemDataObject
         {
-            get { return (BaseGem)this.DataObject; }
+            get { return this.DataObject; }
         }
 
         #endregion
@@ -29,8 +29,7 @@ namespace Assets.BelnoFen.Scripts.Models.BaseModels
         /// </summary>
         private void OnCollisionEnter2D(Collision2D collision2D)
         {
-            var collider = collision2D.gameObject;
-            var playerModel = collider.GetComponent<ICharacterPlayerModel>();
+            var playerModel = collision2D.gameObject.GetComponent<ICharacterPlayerModel>();
             if (playerModel != null)
             {
                 playerModel.CollectGem(this.DataObject.GemValue);

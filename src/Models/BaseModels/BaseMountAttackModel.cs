@@ -38,7 +38,7 @@ namespace Assets.BelnoFen.Scripts.Models.BaseModels
 
         public override BaseWeapon AbstractWeaponDataObject
         {
-            get { return (BaseWeapon)this.DataObject; }
+            get { return this.DataObject; }
         }
 
         public override Sprite AbstractWeaponDataObjectIcon { get { return this.WeaponIcon; } }

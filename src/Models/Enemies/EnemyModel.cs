@@ -101,8 +101,7 @@ namespace Assets.BelnoFen.Scripts.Models.Enemies
         /// </summary>
         private void TakeHit (GameObject weaponGameObject)
         {
-            GameObject weaponObject = weaponGameObject.gameObject;
-            BaseWeaponModel weaponModel = weaponObject.GetComponent <BaseWeaponModel>();
+            BaseWeaponModel weaponModel = weaponGameObject.GetComponent <BaseWeaponModel>();
 
             if (weaponModel != null)
             {

@@ -29,7 +29,7 @@ namespace Assets.BelnoFen.Scripts.Models.Enemies.Monsters
             var beamRigidBody = beam.GetComponent <Rigidbody2D>();
             // Speed along x is (1 + the prefab's x velocity) times the direction.
             beamRigidBody.velocity = new Vector2(1f + beamRigidBody.velocity.x, 0) * moveDirection;
-            beamRigidBody.AddForce ((float) moveDirection * Vector2.right, ForceMode2D.Impulse);
+            beamRigidBody.AddForce (moveDirection * Vector2.right, ForceMode2D.Impulse);
             StartCoroutine(WaitForAttak ());
         }
 

@@ -36,7 +36,7 @@ namespace Assets.BelnoFen.Scripts.Models.Enemies.Monsters
             projectile.transform.localScale = nextXScale;
             var projectileRigidBody = projectile.GetComponent <Rigidbody2D>();
             projectileRigidBody.velocity = new Vector2(1f + projectileRigidBody.velocity.x, 0) * moveDirection;
-            projectileRigidBody.AddForce ((float) moveDirection * Vector2.right, ForceMode2D.Impulse);
+            projectileRigidBody.AddForce (moveDirection * Vector2.right, ForceMode2D.Impulse);
         }
 
         private bool CheckAttackDirection ()

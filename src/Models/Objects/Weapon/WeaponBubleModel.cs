@@ -24,8 +24,8 @@ namespace Assets.BelnoFen.Scripts.Models.Objects.Weapon
 
         public override void Fire(GameObject player, Transform weapon, bool facingRight)
         {
-            // Blocks mount attacks once ProjectilesQty bubbles have been fired; the counter only
-            // grows.
+            // Blocks mount attacks while ProjectilesQty bubbles are out; the counter drops when
+            // one is destroyed.
             if (this.projectilesCounter >= this.AbstractWeaponDataObject.ProjectilesQty)
             {
                 GameSessionModel.MountModel.CanAttack = false;

@@ -126,10 +126,10 @@ namespace Assets.BelnoFen.Scripts.Models.Objects.Weapon
 			StartCoroutine(AttackDelay());
 		}
 
-		private GameObject CreateProjectile(GameObject parent, Vector3 startPosition)
+		private GameObject CreateProjectile(GameObject original, Vector3 startPosition)
 		{
 			// Marking the clone as picked applies to the clone's data object.
-			var go = Instantiate(parent, startPosition, Quaternion.identity) as GameObject;
+			var go = Instantiate(original, startPosition, Quaternion.identity) as GameObject;
 			go.GetComponent<BaseWeaponModel>().AbstractWeaponDataObject.IsPicked = true;
 			return go;
 		}

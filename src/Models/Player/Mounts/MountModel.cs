@@ -98,10 +98,10 @@ namespace Assets.BelnoFen.Scripts.Models.Player.Mounts
             {
                 // The rider is looked up by its clone name as a sibling under the mount's parent;
                 // renaming it breaks the dismount.
-                var playerModel = this.transform.parent.FindChild("a_player(Clone)").gameObject;
-                playerModel.SetActive(true);
+                var playerGameObject = this.transform.parent.FindChild("a_player(Clone)").gameObject;
+                playerGameObject.SetActive(true);
 
-                var player = playerModel.GetComponent<PlayerModel>();
+                var player = playerGameObject.GetComponent<PlayerModel>();
 
 				GlobalSingleton<CoroutineManager>.Instance.StartUnityCoroutine(() =>
 				{
@@ -109,7 +109,7 @@ namespace Assets.BelnoFen.Scripts.Models.Player.Mounts
 				});
 
                 player.MovementController.IsInWater = this.MovementController.IsInWater;
-                playerModel.transform.position = this.transform.position;
+                playerGameObject.transform.position = this.transform.position;
                 // The rider returns at half of max health with 1.5 s immortality, at the mount's
                 // position and water state.
                 player.DataObject.Health = player.DataObject.HealthMax * 0.5f;
@@ -118,7 +118,7 @@ namespace Assets.BelnoFen.Scripts.Models.Player.Mounts
                 PlayerGUIController.Instance.Player = player;
                 PlayerGUIController.Instance.SetHealthBarStyle();
                 PlayerGUIController.Instance.SetDefaultMountWeaponIcon();
-                UnityEngine.Camera.main.GetComponent<CameraMovementController>().Target = playerModel.transform;
+                UnityEngine.Camera.main.GetComponent<CameraMovementController>().Target = playerGameObject.transform;
 
                 // Removes the mount from the session before it is destroyed.
                 GameSessionModel.RemoveItem(this);
@@ -134,7 +134,6 @@ namespace Assets.BelnoFen.Scripts.Models.Player.Mounts
             Starving = true;
             // Starve repeats every starveSpeedInSec, starting after 1 s.
             InvokeRepeating("Starve", 1f, this.starveSpeedInSec);
-            this.blinkController = GetComponent<EffectBlinkController>();
             this.mountAnimator = this.GetComponent<Animator>();
         }
 
