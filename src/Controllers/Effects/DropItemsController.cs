@@ -28,18 +28,18 @@ namespace Assets.BelnoFen.Scripts.Controllers.Effects
         {
             if (this.DroppedItems.Length > 0)
             {
-                foreach (var i in this.DroppedItems)
+                foreach (var droppedItemPrefab in this.DroppedItems)
                 {
-                    var droppedItem = Instantiate(i, new Vector3(this.transform.position.x, this.transform.position.y), Quaternion.identity) as GameObject;
+                    var droppedItem = Instantiate(droppedItemPrefab, new Vector3(this.transform.position.x, this.transform.position.y), Quaternion.identity) as GameObject;
 
                     // Every dropped prefab needs a Rigidbody2D, or the next lines throw.
                     var droppedItemRigidbody = droppedItem.GetComponent<Rigidbody2D>();
 
                     // The integer Random.Range excludes its upper bound, so x falls in -5..4 and y
                     // in 1..4; y is always upward before rotation.
-                    Vector3 normalizedJumpVector = Quaternion.AngleAxis(MathUtilities.RandomFloat(this.droppedItemJumpAngleMin, this.droppedItemJumpAngleMax), Vector3.up) * new Vector3(Random.Range(-5, 5), Random.Range(1, 5));
+                    Vector3 jumpVector = Quaternion.AngleAxis(MathUtilities.RandomFloat(this.droppedItemJumpAngleMin, this.droppedItemJumpAngleMax), Vector3.up) * new Vector3(Random.Range(-5, 5), Random.Range(1, 5));
 
-                    droppedItemRigidbody.velocity = normalizedJumpVector*Random.Range(this.droppedItemJumpImpulseMin, this.droppedItemJumpImpulseMax);
+                    droppedItemRigidbody.velocity = jumpVector*Random.Range(this.droppedItemJumpImpulseMin, this.droppedItemJumpImpulseMax);
 
                     // Integer Random.Range(-1, 1) returns only -1 or 0, so the sideways push never
                     // goes right.

@@ -19,9 +19,9 @@ namespace Assets.BelnoFen.Scripts.Controllers.Effects
         {
             if (collision2D.gameObject.tag == "Player")
             {
-                var player = collision2D.gameObject;
+                var playerObject = collision2D.gameObject;
 
-                this.player = player.GetComponent<PlayerModel>();
+                this.player = playerObject.GetComponent<PlayerModel>();
 
                 if (this.player != null)
                 {
@@ -31,7 +31,7 @@ namespace Assets.BelnoFen.Scripts.Controllers.Effects
                     var playerDirection = !this.player.IsFacingRight?Vector2.right : -Vector2.right;
 
                     // With BumpDistance 1 the impulse is 10 units sideways and 10 up.
-                    player.GetComponent<Rigidbody2D>().AddRelativeForce(
+                    playerObject.GetComponent<Rigidbody2D>().AddRelativeForce(
                         new Vector2(
                             playerDirection.x * this.BumpDistance * this.distanceMultiplier,
                             10f),

@@ -29,7 +29,7 @@ namespace Assets.BelnoFen.Scripts.Controllers.Movements
 
         private UnityEngine.Camera camera;
 
-        private float cameraHalfWidth;
+        private float aspectRatio;
 
         private float pixelPerUnitScale;
 
@@ -48,7 +48,7 @@ namespace Assets.BelnoFen.Scripts.Controllers.Movements
         public UnityEngine.Camera Camera { get { return this.camera; } }
 
         /// <summary>
-        /// Both axes subtract cameraHalfWidth, so the start position is offset by 5/3 from the
+        /// Both axes subtract aspectRatio, so the start position is offset by 5/3 from the
         /// player. CameraTracking corrects this on the next LateUpdate.
         /// </summary>
         public void CameraFocusOnPlayer()
@@ -56,7 +56,7 @@ namespace Assets.BelnoFen.Scripts.Controllers.Movements
             var pos = this.Target.transform.position;
             var cameraTransformPosition = this.cachedTransform.position;
 
-            this.lastUnroundedPosition = this.cachedTransform.position = new Vector3(pos.x - this.cameraHalfWidth, pos.y - this.cameraHalfWidth, cameraTransformPosition.z);
+            this.lastUnroundedPosition = this.cachedTransform.position = new Vector3(pos.x - this.aspectRatio, pos.y - this.aspectRatio, cameraTransformPosition.z);
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace Assets.BelnoFen.Scripts.Controllers.Movements
 
             // The half view width is the orthographic size times the aspect: 15 × 5/3 = 25 units
             // on each side.
-            xCamera = Mathf.Clamp(xCamera, this.min.x + this.cameraHalfWidth * Global.CamerasOrthographicSize, this.max.x - this.cameraHalfWidth * Global.CamerasOrthographicSize);
+            xCamera = Mathf.Clamp(xCamera, this.min.x + this.aspectRatio * Global.CamerasOrthographicSize, this.max.x - this.aspectRatio * Global.CamerasOrthographicSize);
             // The half view height equals the orthographic size. Bounds smaller than the view make
             // min exceed max for Clamp.
             yCamera = Mathf.Clamp(yCamera, this.min.y + Global.CamerasOrthographicSize, this.max.y - Global.CamerasOrthographicSize);
@@ -145,7 +145,7 @@ namespace Assets.BelnoFen.Scripts.Controllers.Movements
             this.IsFollowing = true;
 
             // The 5:3 aspect ratio; it matches Global.CamerasAspectRatio.
-            this.cameraHalfWidth = 5f / 3f;
+            this.aspectRatio = 5f / 3f;
 
             // The bounds are read once; later changes to CameraBounds are not picked up.
             this.max = CameraBounds.bounds.max;

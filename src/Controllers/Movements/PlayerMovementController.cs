@@ -127,10 +127,9 @@ namespace Assets.BelnoFen.Scripts.Controllers.Movements
 
         public bool IsCollideWithGround()
         {
-            // OverlapCircle returns null when nothing on the WhatIsGround layers overlaps. Casting
-            // the result to bool gives false in that case.
-            var isCollidedWithGround = Physics2D.OverlapCircle(player.GroundCheck.position, player.GroundRadius, player.WhatIsGround);
-            return (bool)isCollidedWithGround;
+            // OverlapCircle returns null when nothing on the WhatIsGround layers overlaps, and
+            // null converts to false.
+            return Physics2D.OverlapCircle(player.GroundCheck.position, player.GroundRadius, player.WhatIsGround);
         }
 
         protected virtual void Awake()

@@ -32,9 +32,7 @@ namespace Assets.BelnoFen.Scripts.Controllers.Objects
 
         private void OnTriggerEnter2D(Collider2D collider2D)
         {
-            var gameObject = collider2D.gameObject;
-
-            var weaponModel = gameObject.GetComponent<BaseWeaponModel>();
+            var weaponModel = collider2D.gameObject.GetComponent<BaseWeaponModel>();
             if (weaponModel != null && !isHarvested)
             {
                 AudioSystem.PlaySound(SoundAction.d_generic_interaction_01);

@@ -44,9 +44,7 @@ namespace Assets.BelnoFen.Scripts.Controllers.Objects
             // Only these two tags count, and the object must also carry a BaseWeaponModel.
             if (collison2D.gameObject.tag == "PlayerWeapon" || collison2D.gameObject.tag == "MountProjectile")
             {
-                var gameObject = collison2D.gameObject;
-
-                var weaponModel = gameObject.GetComponent<BaseWeaponModel>();
+                var weaponModel = collison2D.gameObject.GetComponent<BaseWeaponModel>();
                 if (weaponModel != null && !breaked)
                 {
                     if (hitCounter > HitQty)

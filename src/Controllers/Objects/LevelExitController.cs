@@ -9,10 +9,9 @@ namespace Assets.BelnoFen.Scripts.Controllers.Objects
         {
             if (collider2D.gameObject.tag == "Player")
             {
-                var rigitbody2D = collider2D.GetComponent<Rigidbody2D>();
                 // The movement controllers keep gravity scale at zero. Setting it to 1 lets
                 // built-in physics drop the player.
-                rigitbody2D.gravityScale = 1f;
+                collider2D.GetComponent<Rigidbody2D>().gravityScale = 1f;
 
                 Main.Instance.FinishLevel();
             }

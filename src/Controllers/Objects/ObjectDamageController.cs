@@ -16,8 +16,7 @@ namespace Assets.BelnoFen.Scripts.Controllers.Objects
         {
             if (collision2D.gameObject.tag == "Player")
             {
-                var gameObject = collision2D.gameObject;
-                character = gameObject.GetComponent<PlayerModel>();
+                character = collision2D.gameObject.GetComponent<PlayerModel>();
                 if (!object.ReferenceEquals(character, null))
                 {
                     TakeDamage();

@@ -17,14 +17,14 @@ namespace Assets.BelnoFen.Scripts.Controllers.Objects
         /// </summary>
         private bool inWater;
 
-        private void OnTriggerExit2D(Collider2D collision2D)
+        private void OnTriggerExit2D(Collider2D collider2D)
         {
             if (!this.inWater)
             {
                 return;
             }
 
-            var character = collision2D.gameObject.GetComponent<PlayerModel>();
+            var character = collider2D.gameObject.GetComponent<PlayerModel>();
             if (character != null)
             {
                 inWater = false;
@@ -32,14 +32,14 @@ namespace Assets.BelnoFen.Scripts.Controllers.Objects
             }
         }
 
-        private void OnTriggerStay2D(Collider2D collision2D)
+        private void OnTriggerStay2D(Collider2D collider2D)
         {
             if (this.inWater)
             {
                 return;
             }
 
-            var character = collision2D.gameObject.GetComponent<PlayerModel>();
+            var character = collider2D.gameObject.GetComponent<PlayerModel>();
             if (character != null)
             {
                 inWater = true;

@@ -14,8 +14,7 @@ namespace Assets.BelnoFen.Scripts.Controllers.Service
             }
             
             // Removes whichever Collider2D comes first, not only a box collider.
-            var boxCollider2D = GetComponent<Collider2D>();
-            Destroy(boxCollider2D);
+            Destroy(GetComponent<Collider2D>());
         }
     }
 }

@@ -14,13 +14,13 @@ namespace Assets.BelnoFen.Scripts.Controllers.Triggers
         /// Each exit flips IsInWater, so the stored value, not the direction of travel, decides the
         /// new state.
         /// </summary>
-        void OnTriggerExit2D(Collider2D collision2D)
+        void OnTriggerExit2D(Collider2D collider2D)
         {
-            if (collision2D.gameObject.tag == "Player")
+            if (collider2D.gameObject.tag == "Player")
             {
                 // The collider sits on a child, so both models are read from its parent.
-                var playerModel = collision2D.transform.parent.gameObject.GetComponent<PlayerModel>();
-                var mountModel = collision2D.transform.parent.gameObject.GetComponent<MountModel>();
+                var playerModel = collider2D.transform.parent.gameObject.GetComponent<PlayerModel>();
+                var mountModel = collider2D.transform.parent.gameObject.GetComponent<MountModel>();
 
                 if (ReferenceEquals(playerModel, null)) return;
                 // Any mount other than Plesio dies when it crosses the water edge.

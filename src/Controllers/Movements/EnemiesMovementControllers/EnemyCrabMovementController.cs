@@ -25,13 +25,13 @@ namespace Assets.BelnoFen.Scripts.Controllers.Movements.EnemiesMovementControlle
                 return;
             }
 
-            var isFacingRight = !this.EnemyModel.IsFacingRight ? -1 : 1;
+            var directionMultiplier = !this.EnemyModel.IsFacingRight ? -1 : 1;
 
             var jumpVector = new Vector3(2, this.MovingDistance);
 
             // y is MovingDistance squared times Speed: with distance 1 and speed 1 the impulse is
             // (±2, 1).
-            this.EnemyRigidbody2D.AddForce(new Vector2(jumpVector.x * isFacingRight, jumpVector.y * this.MovingDistance) * this.Speed, ForceMode2D.Impulse);
+            this.EnemyRigidbody2D.AddForce(new Vector2(jumpVector.x * directionMultiplier, jumpVector.y * this.MovingDistance) * this.Speed, ForceMode2D.Impulse);
             this.IsMoving = false;
 
             this.StartCoroutine(this.WaitForMoving());

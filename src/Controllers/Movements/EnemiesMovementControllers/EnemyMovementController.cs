@@ -101,13 +101,11 @@ namespace Assets.BelnoFen.Scripts.Controllers.Movements.EnemiesMovementControlle
             // Checks obstacles before CalculateDistance, which can set the direction again in the
             // same frame.
             this.DetectLet();
-            this.PlayAnimation("Moving", 1);
+            this.PlayAnimation("Moving", BoolState);
 
             this.IsMoving = true;
 
             this.CalculateDistance();
-
-            this.IsMoving = true;
 
             // Following moves straight to the player and ignores gravity and obstacles.
             if (this.playerDetector != null && this.FollowPlayer)
@@ -212,7 +210,7 @@ namespace Assets.BelnoFen.Scripts.Controllers.Movements.EnemiesMovementControlle
 
         protected void GroundCheck()
         {
-            this.EnemyModel.IsGrounded = (bool)Physics2D.OverlapCircle(
+            this.EnemyModel.IsGrounded = Physics2D.OverlapCircle(
                 this.EnemyModel.GroundCheck.position,
                 this.EnemyModel.GroundRadius,
                 this.EnemyModel.WhatIsGround);

@@ -25,7 +25,6 @@ namespace Assets.BelnoFen.Scripts.Controllers.Movements.EnemiesMovementControlle
             this.PlayAnimation("Moving", BoolState);
 
             this.IsMoving = true;
-            this.IsMoving = true;
 
             if (this.playerDetector != null)
             {

@@ -9,7 +9,7 @@ namespace Assets.BelnoFen.Scripts.Controllers.Movements.EnemiesMovementControlle
     public class EnemySnakeMovementController : EnemyMovementController
     {
         /// <summary>
-        /// Hides the base awaked flag; AwakeEnemy does not set this one.
+        /// Separate from the base class's private awaked flag; AwakeEnemy does not set this one.
         /// </summary>
         private bool awaked;
 
