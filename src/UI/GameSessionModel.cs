@@ -118,9 +118,9 @@ namespace Assets.BelnoFen.Scripts.UI
             // The union of saved and temporary names. Each count is the sum of both, and Find
             // supplies the value for a missing key. For example, saved {Axe:2} plus temp {Axe:1,
             // Bow:1} gives {Axe:3, Bow:1}.
-            IEnumerable<string> WeaponNames = savedWeapons.Keys.Concat(TempWeapons.Keys).Distinct();
+            IEnumerable<string> weaponNames = savedWeapons.Keys.Concat(TempWeapons.Keys).Distinct();
 
-            SaveGameDataContainer.Weapons = WeaponNames.ToDictionary(
+            SaveGameDataContainer.Weapons = weaponNames.ToDictionary(
                 key => key,
                 key =>
                     TempWeapons.Find(key)

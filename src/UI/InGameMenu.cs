@@ -60,16 +60,15 @@ namespace Assets.BelnoFen.Scripts.UI
             // The options menu is put under the panel that Start assigned. This relies on the
             // first child of this menu being that panel.
             this.optionsMenuInstance.transform.parent = this.panel;
-            this.optionsMenuInstance.transform.localScale = new Vector3(1, 1, 1);
+            this.optionsMenuInstance.transform.localScale = Vector3.one;
 
             var optionsMenuInstanceSliders = this.optionsMenuInstance.GetComponentsInChildren<Slider>();
             // Focus starts on the first slider, and the last button is treated as the close
             // button. This throws if the prefab has no sliders or buttons.
-            GameObject obj = optionsMenuInstanceSliders.First().gameObject;
-            EventSystem.current.SetSelectedGameObject(obj);
+            EventSystem.current.SetSelectedGameObject(optionsMenuInstanceSliders.First().gameObject);
 
-            var optionsMenuInstanceOnlyButton = this.optionsMenuInstance.GetComponentsInChildren<Button>().Last();
-            optionsMenuInstanceOnlyButton.onClick.AddListener(this.CloseOptionsMenu);
+            var optionsMenuInstanceCloseButton = this.optionsMenuInstance.GetComponentsInChildren<Button>().Last();
+            optionsMenuInstanceCloseButton.onClick.AddListener(this.CloseOptionsMenu);
         }
 
         public void OnReturnToWorldMap()

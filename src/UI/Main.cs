@@ -34,8 +34,7 @@ namespace Assets.BelnoFen.Scripts.UI
             GameSessionModel.AddItemsToCamp();
             SaveGameUtility.Save();
             GameSessionModel.ClearCampItems();
-            var musicManager = DinocideMusicManager.Instance;
-            musicManager.PlayMusicById( MusicId.Victory );
+            DinocideMusicManager.Instance.PlayMusicById( MusicId.Victory );
             // The player is halted and its controls locked, so nothing moves during the 3.8 s wait
             // before the map loads.
             GameSessionModel.PlayerModel.MovementController.PlayerRigidbody2D.velocity = Vector3.zero;

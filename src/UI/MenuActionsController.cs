@@ -80,8 +80,7 @@ namespace Assets.BelnoFen.Scripts.UI
             PauseManager.PauseGame();
             var menu = MenuObjects[openedMenuIndex];
 
-            // Every menu was just deactivated, so this is true only if a parent object keeps the
-            // menu active.
+            // CloseAllMenu has just deactivated every menu, so this is never true here.
             if (menu.activeInHierarchy)
             {
                 return;
@@ -108,8 +107,7 @@ namespace Assets.BelnoFen.Scripts.UI
             }
 
             // play music
-            var musicManager = DinocideMusicManager.Instance;
-            musicManager.PlayMusicById( MusicId.MainMenu );
+            DinocideMusicManager.Instance.PlayMusicById( MusicId.MainMenu );
             // Set focus on the first selectable object
             EventSystem.current.SetSelectedGameObject(defaultSelectionObject);
         }
@@ -138,9 +136,9 @@ namespace Assets.BelnoFen.Scripts.UI
             // OK runs StartGame with the chosen slot once the notice is dismissed.
             var messageBox = AtomicMessagebox.ShowMessage( message, () => StartGame( slotId ), null, buttonOkText, null, true );
             messageBox.TextControl.alignment = TextAnchor.UpperLeft;
-            var texty = messageBox.TextControl.GetComponent<AtomicText>();
-            texty.StyleId = AtomicTextStyleId.Credits;
-            texty.Refresh();
+            var atomicText = messageBox.TextControl.GetComponent<AtomicText>();
+            atomicText.StyleId = AtomicTextStyleId.Credits;
+            atomicText.Refresh();
         }
 
         public void StartGame(byte slotId)
@@ -168,9 +166,9 @@ namespace Assets.BelnoFen.Scripts.UI
             var buttonOkText = Localizer.Get( UILocalizationKeys.Button_OK );
             var messageBox = AtomicMessagebox.ShowMessage( message, () => { }, null, buttonOkText, null, true );
             messageBox.TextControl.alignment = TextAnchor.UpperLeft;
-            var texty = messageBox.TextControl.GetComponent<AtomicText>();
-            texty.StyleId = AtomicTextStyleId.Credits;
-            texty.Refresh();
+            var atomicText = messageBox.TextControl.GetComponent<AtomicText>();
+            atomicText.StyleId = AtomicTextStyleId.Credits;
+            atomicText.Refresh();
         }
 
         private void CloseAllMenu()

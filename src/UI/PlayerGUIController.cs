@@ -227,17 +227,17 @@ namespace Assets.BelnoFen.Scripts.UI
         public void SetHealthBarStyle()
         {
             var playerHpBarIcon = this.transform.FindChild("PlayerIcon").GetComponent<Image>();
-            var fillSprite = this.transform.FindChildRecursive("Fill").GetComponent<Image>();
+            var fillImage = this.transform.FindChildRecursive("Fill").GetComponent<Image>();
 
             if (GameSessionModel.PlayerModel.IsRidingMount)
             {
                 playerHpBarIcon.sprite = this.MountHpBarIcon;
-                fillSprite.sprite = this.MountHpBarFillSprite;
+                fillImage.sprite = this.MountHpBarFillSprite;
             }
             else
             {
                 playerHpBarIcon.sprite = this.PlayerHpBarIcon;
-                fillSprite.sprite = this.PlayerHpBarFillSprite;
+                fillImage.sprite = this.PlayerHpBarFillSprite;
             }
         }
 
@@ -279,14 +279,14 @@ namespace Assets.BelnoFen.Scripts.UI
         /// </summary>
         private IEnumerator HpBarBlinking()
         {
-            var hbSlider = this.transform.FindChildRecursive("Fill").GetComponent<Image>();
+            var fillImage = this.transform.FindChildRecursive("Fill").GetComponent<Image>();
             while (this.hpBarBlinking)
             {
                 yield return new WaitForSeconds(.2f);
-                hbSlider.gameObject.SetActive(false);
+                fillImage.gameObject.SetActive(false);
 
                 yield return new WaitForSeconds(.2f);
-                hbSlider.gameObject.SetActive(true);
+                fillImage.gameObject.SetActive(true);
             }
         }
     }

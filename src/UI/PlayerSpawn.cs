@@ -85,8 +85,8 @@ namespace Assets.BelnoFen.Scripts.UI {
             mount.layer = playerModel.gameObject.layer;
             mount.GetComponent<Renderer>().sortingLayerName =
                 playerModel.gameObject.GetComponent<Renderer>().sortingLayerName;
-            CameraMovementController cameraMovMnt = UnityEngine.Camera.main.GetComponent<CameraMovementController>();
-            cameraMovMnt.Target = mount.transform;
+            CameraMovementController cameraMovementController = UnityEngine.Camera.main.GetComponent<CameraMovementController>();
+            cameraMovementController.Target = mount.transform;
 
             GameSessionModel.MountModel = mount.GetComponent<MountModel>();
 

@@ -44,7 +44,7 @@ namespace Assets.BelnoFen.Scripts.UI {
         }
 
         public static void SaveGameData(string path) {
-            var xelement = new XElement("root",
+            var root = new XElement("root",
                 new XElement("current_node_id", SaveGameDataContainer.CurrentNodeId),
                 new XElement("level_finished", SaveGameDataContainer.LevelIsFinished),
                 new XElement("completed_levels", SaveGameDataContainer.CompletedLevelsArray.GetJoinedString(";")),
@@ -58,7 +58,7 @@ namespace Assets.BelnoFen.Scripts.UI {
                 );
             var xDoc = new XDocument(
                 new XDeclaration("1.0", "utf-8", "yes"),
-                xelement
+                root
                 );
             string dirPath = Path.GetDirectoryName(path);
 

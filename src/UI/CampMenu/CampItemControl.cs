@@ -15,7 +15,7 @@ namespace Assets.BelnoFen.Scripts.UI.CampMenu
         /// <summary>
         /// The count CampMenu gives to items that are never used up; it is not shown.
         /// </summary>
-        private const int UnlimitedCount = 999;
+        public const int UnlimitedCount = 999;
 
         public Button ButtonControl;
 

@@ -221,8 +221,8 @@ namespace Assets.BelnoFen.Scripts.UI.CampMenu
             var amount = 0;
             if (item.Self == null)
             {
-                // 999 stands for an unlimited count, used for the dummy mount and for stones.
-                return 999;
+                // An unlimited count, used for the dummy mount and for stones.
+                return CampItemControl.UnlimitedCount;
             }
 
             var mount = item.Self.GetComponent<MountModel>();
@@ -232,7 +232,7 @@ namespace Assets.BelnoFen.Scripts.UI.CampMenu
             {
                 if (weapon.AbstractWeaponDataObject.Name == "Stone") // "stone" is always free to take
                 {
-                    return 999;
+                    return CampItemControl.UnlimitedCount;
                 }
 
                 // Find is used here instead of the indexer in TakeWeaponToLevel, so a name missing
@@ -256,27 +256,27 @@ namespace Assets.BelnoFen.Scripts.UI.CampMenu
         /// <summary>
         /// Handler for when user clicks on mount display icon
         /// </summary>
-        /// <param name="obj">Mount display</param>
-        private void ItemMountClickHandler(ICampItem obj)
+        /// <param name="item">The clicked mount</param>
+        private void ItemMountClickHandler(ICampItem item)
         {
-            this.ProcessIconSelection(obj, this.dictionaryMountsIcons);
+            this.ProcessIconSelection(item, this.dictionaryMountsIcons);
             // Clicking an unavailable item leaves the selection unchanged.
-            this.HolderMount.SelectedItem = this.dictionaryMountsIcons[obj]
+            this.HolderMount.SelectedItem = this.dictionaryMountsIcons[item]
                                                 .IsSelected
-                                                    ? obj
+                                                    ? item
                                                     : this.HolderMount.SelectedItem;
         }
 
         /// <summary>
         /// Handler for when user clicks on weapon display icon
         /// </summary>
-        /// <param name="obj">Weapon display</param>
-        private void ItemWeaponClickHandler(ICampItem obj)
+        /// <param name="item">The clicked weapon</param>
+        private void ItemWeaponClickHandler(ICampItem item)
         {
-            this.ProcessIconSelection(obj, this.dictionaryWeaponsIcons);
-            this.HolderWeapon.SelectedItem = this.dictionaryWeaponsIcons[obj]
+            this.ProcessIconSelection(item, this.dictionaryWeaponsIcons);
+            this.HolderWeapon.SelectedItem = this.dictionaryWeaponsIcons[item]
                                                  .IsSelected
-                                                     ? obj
+                                                     ? item
                                                      : this.HolderWeapon.SelectedItem;
         }
 
@@ -286,9 +286,9 @@ namespace Assets.BelnoFen.Scripts.UI.CampMenu
         private void ProcessIconSelection(ICampItem item,
                                           IDictionary<ICampItem, CampItemControl> dictionary)
         {
-            var currentItem = dictionary[item];
+            var itemControl = dictionary[item];
             // Unavailable items return before any deselection, so the current choice stays.
-            if (!currentItem.IsAvailable)
+            if (!itemControl.IsAvailable)
             {
                 // this item is not available - cannot be selected
                 return;
@@ -303,7 +303,7 @@ namespace Assets.BelnoFen.Scripts.UI.CampMenu
                 }
             }
 
-            currentItem.IsSelected = true;
+            itemControl.IsSelected = true;
         }
     }
 }

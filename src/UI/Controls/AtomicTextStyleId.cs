@@ -20,9 +20,6 @@ namespace Assets.BelnoFen.Scripts.UI.Controls
 
         ScreenNoticeText = 6,
 
-        /// <summary>
-        /// 200 still fits within the byte range.
-        /// </summary>
         Credits = 200
     }
 }

@@ -17,11 +17,11 @@ namespace Assets.BelnoFen.Scripts.UI.Controls
         public AtomicTextStyleId StyleId;
 
         /// <summary>
-        /// isSelected means focused: true gives ActiveStyle.
+        /// A focused text gets ActiveStyle.
         /// </summary>
-        public AtomicTextStyle GetCurrentStyle(bool isSelected)
+        public AtomicTextStyle GetCurrentStyle(bool isFocused)
         {
-            return isSelected ? this.ActiveStyle : this.InactiveStyle;
+            return isFocused ? this.ActiveStyle : this.InactiveStyle;
         }
     }
 }

@@ -83,13 +83,13 @@ namespace Assets.BelnoFen.Scripts.UI.LanguageSelection
                 return;
             }
             
-            string languageName = this.xmlLanguageDefinition.LanguageID;
+            string languageId = this.xmlLanguageDefinition.LanguageID;
 
             var config = Global.Config;
 
-            if (config[MiscSetting.Language] != languageName)
+            if (config[MiscSetting.Language] != languageId)
             {
-                config[MiscSetting.Language] = languageName;
+                config[MiscSetting.Language] = languageId;
                 config.SaveSettings();
             }
             bool isSuccess;

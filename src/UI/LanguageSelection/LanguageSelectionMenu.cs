@@ -86,22 +86,22 @@ namespace Assets.BelnoFen.Scripts.UI.LanguageSelection
 
                 // This compares references, so the flag is preselected only if the provider and
                 // the localizer hold the same definition object.
-                if ((object)xmlLanguageDefinition == (object)selectedLanguageDefinition)
+                if (xmlLanguageDefinition == selectedLanguageDefinition)
                     EventSystem.current.SetSelectedGameObject(flag.gameObject);
             }
 
             // This may also pick up buttons nested inside a flag; the grid math assumes one button
             // per flag, in child order.
-            var rows = GridFlags.GetComponentsInChildren<Button>();
-            var rowCount = rows.Length;
-            var navs = new Navigation[rowCount];
-            for (var i = 0; i < rowCount; i++)
+            var buttons = GridFlags.GetComponentsInChildren<Button>();
+            var buttonCount = buttons.Length;
+            var navs = new Navigation[buttonCount];
+            for (var i = 0; i < buttonCount; i++)
                 navs[i] = new Navigation {mode = Navigation.Mode.Explicit};
             // With 6 buttons this gives 1, the last row; with 7 it gives 2, a short row.
-            var maximumRowIndex = (rowCount - 1)/3;
-            for (var i = 0; i < rowCount; i++)
+            var maximumRowIndex = (buttonCount - 1)/3;
+            for (var i = 0; i < buttonCount; i++)
             {
-                var rowInfo = navs[i];
+                var navigation = navs[i];
                 var indexInRow = i%3;
                 var rowIndex = i/3;
 
@@ -110,35 +110,35 @@ namespace Assets.BelnoFen.Scripts.UI.LanguageSelection
                     case 0:
                         // In column 0, i + 2 gives column 2 of the same row, so moving left wraps
                         // to the row's end.
-                        rowInfo.selectOnLeft = GetButton(rows, i + 2, rowIndex);
+                        navigation.selectOnLeft = GetButton(buttons, i + 2, rowIndex);
                         // At the last button this passes 0 as the column, so moving right wraps to
                         // column 0 of the same row.
-                        rowInfo.selectOnRight = GetButton(rows, i + 1 >= rowCount ? 0 : i + 1, rowIndex);
+                        navigation.selectOnRight = GetButton(buttons, i + 1 >= buttonCount ? 0 : i + 1, rowIndex);
                         break;
                     case 1:
-                        rowInfo.selectOnLeft = GetButton(rows, i - 1, rowIndex);
-                        rowInfo.selectOnRight = GetButton(rows, i + 1 >= rowCount ? 0 : i + 1, rowIndex);
+                        navigation.selectOnLeft = GetButton(buttons, i - 1, rowIndex);
+                        navigation.selectOnRight = GetButton(buttons, i + 1 >= buttonCount ? 0 : i + 1, rowIndex);
                         break;
                     case 2:
-                        rowInfo.selectOnLeft = GetButton(rows, i - 1, rowIndex);
+                        navigation.selectOnLeft = GetButton(buttons, i - 1, rowIndex);
                         // From column 2, i - 2 gives column 0, so moving right wraps to the row's
                         // start.
-                        rowInfo.selectOnRight = GetButton(rows, i - 2, rowIndex);
+                        navigation.selectOnRight = GetButton(buttons, i - 2, rowIndex);
                         break;
                 }
 
                 // From the top row, moving up wraps to the bottom row, which is clamped when that
                 // row is short.
                 var subtractedRow = rowIndex - 1 >= 0 ? rowIndex - 1 : maximumRowIndex;
-                rowInfo.selectOnUp = GetButton(rows, i - 3, subtractedRow);
+                navigation.selectOnUp = GetButton(buttons, i - 3, subtractedRow);
 
                 // From the bottom row, moving down wraps to row 0.
                 var incrementRow = rowIndex + 1 <= maximumRowIndex ? rowIndex + 1 : 0;
-                rowInfo.selectOnDown = GetButton(rows, i + 3, incrementRow);
+                navigation.selectOnDown = GetButton(buttons, i + 3, incrementRow);
 
                 // Navigation is a struct, so the edited copy must be assigned back for it to take
                 // effect.
-                rows[i].navigation = rowInfo;
+                buttons[i].navigation = navigation;
             }
         }
     }

@@ -29,8 +29,7 @@ namespace Assets.BelnoFen.Scripts.UI.Options
         public GameKey GameKey
         {
             get { return this.gameKey; }
-            // Each setter refreshes the texts, so KeyBinding must be set before the row is shown;
-            // GameKey alone reads a null binding.
+            // Each setter refreshes the texts; until KeyBinding is set, the row shows no keys.
             set
             {
                 this.gameKey = value;

@@ -52,7 +52,7 @@ namespace Assets.BelnoFen.Scripts.UI.WorldMap
                 this.FromNode.Position.X.Value - this.ToNode.Position.X.Value);
             // Turns that into the rotation for the bar's local X axis. Example: target straight
             // right of source gives atan2(0, -dx) = PI, so PI - PI = 0 degrees.
-            angleRad = +Mathf.PI - angleRad;
+            angleRad = Mathf.PI - angleRad;
             this.rectTransform.rotation = Quaternion.Euler(0, 0, Mathf.Rad2Deg * angleRad);
             this.SetupNavigation(fromNodeControl, toNodeControl, angleRad);
 
@@ -83,7 +83,7 @@ namespace Assets.BelnoFen.Scripts.UI.WorldMap
                 return result;
             }
 
-            if (angleRad < (Mathf.PI))
+            if (angleRad < Mathf.PI)
             {
                 result.selectOnLeft = result.selectOnUp = toControl;
 
@@ -98,7 +98,7 @@ namespace Assets.BelnoFen.Scripts.UI.WorldMap
             {
                 result.selectOnLeft = result.selectOnDown = toControl;
 
-                var diff = angleRad - (Mathf.PI);
+                var diff = angleRad - Mathf.PI;
                 result.selectOnLeftWeight = 1f - diff / piHalf;
                 result.selectOnDownWeight = diff / piHalf;
                 return result;
@@ -122,7 +122,7 @@ namespace Assets.BelnoFen.Scripts.UI.WorldMap
             toNodeControl.UpdateNavigation(
                 this.CalculateNavigation(
                     fromNodeControl.Button,
-                    ((Mathf.PI + angleRad) % (2.0f * Mathf.PI))));
+                    (Mathf.PI + angleRad) % (2.0f * Mathf.PI)));
         }
 
         /// <summary>

@@ -81,10 +81,7 @@ namespace Assets.BelnoFen.Scripts.UI.WorldMap
             for (var i = 0; i < mapNodeCollection.Count; i++)
             {
                 var fromNode = mapNodeCollection.ElementAt(i).Value;
-                var xmlNode = fromNode.Node;
-                var nextNodes = xmlNode.NextNodesIds;
-
-                foreach (var nextNodeId in nextNodes)
+                foreach (var nextNodeId in fromNode.Node.NextNodesIds)
                 {
                     // Links are drawn only when both ends were created above.
                     if (mapNodeCollection.Find(nextNodeId))
