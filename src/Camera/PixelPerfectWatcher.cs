@@ -37,7 +37,7 @@ namespace Assets.BelnoFen.Scripts.Camera
 
         private void Refresh()
         {
-            // 400 by 240 pixels gives the 5:3 aspect ratio written just above.
+            // 400 by 240 pixels gives the 5:3 aspect ratio.
             Global.CamerasAspectRatio = 5f / 3f;
             Global.CamerasPixelRect = new Rect(0, 0, 400, 240);
             Global.CamerasOrthographicSize = 15;

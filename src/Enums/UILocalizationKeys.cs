@@ -12,9 +12,6 @@ namespace Assets.BelnoFen.Scripts.Enums
         MainMenu_Button_Options = 2,
         MainMenu_Button_Extras = 3,
         MainMenu_Button_Quit = 4,
-        /// <summary>
-        /// Uses 60, the highest value here; the next free number is 61.
-        /// </summary>
         MainMenu_Button_SpeedRunMode = 60,
 
         OptionsMenu_Title = 5,
@@ -23,10 +20,6 @@ namespace Assets.BelnoFen.Scripts.Enums
         OptionsMenu_ScreenMode_Windowed = 8,
         OptionsMenu_RenderMode_Title = 9,
         OptionsMenu_RenderMode_Normal = 10,
-        /// <summary>
-        /// Takes 50 although it sits between 10 and 11, so reordering by value would split the
-        /// render mode group.
-        /// </summary>
         OptionsMenu_RenderMode_Blurred = 50,
         OptionsMenu_RenderMode_Stretched = 11,
         OptionsMenu_Sound_Title = 12,
@@ -47,9 +40,6 @@ namespace Assets.BelnoFen.Scripts.Enums
         StartGameMenu_Slot_Button_Continue = 24,
         StartGameMenu_Slot_Button_Delete = 25,
         StartGameMenu_DialogDeleteGame_Text = 26,
-        /// <summary>
-        /// Uses 59 within the start game group, after 26.
-        /// </summary>
         StartGameMenu_DialogSaveCorrupted_Text = 59,
 
         CreditsWindow_Button_Close = 27,
@@ -80,9 +70,6 @@ namespace Assets.BelnoFen.Scripts.Enums
         ControlsMenu_Cancel = 45,
         ControlsMenu_PressKey = 46,
         ControlsMenu_KeyAlreadyBound = 47,
-        /// <summary>
-        /// Uses 52 while its neighbours use 44 to 47.
-        /// </summary>
         ControlsMenu_Title = 52,
 
         CampMenu_Button_Start = 48,
@@ -95,9 +82,6 @@ namespace Assets.BelnoFen.Scripts.Enums
         ScreenModeNotice_ScreenMode_Windowed = 55,
         ScreenModeNotice_RenderMode_Normal = 56,
         ScreenModeNotice_RenderMode_Stretched = 57,
-        /// <summary>
-        /// Value 58; the values run from 0 to 60 with none repeated.
-        /// </summary>
         ScreenModeNotice_RenderMode_Blurred = 58
     }
 }

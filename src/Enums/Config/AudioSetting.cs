@@ -5,10 +5,6 @@ namespace Assets.BelnoFen.Scripts.Enums.Config
     /// </summary>
     public enum AudioSetting
     {
-        /// <summary>
-        /// Implicit values 0 to 2 follow declaration order, so reordering changes any stored
-        /// numeric key.
-        /// </summary>
         VolumeMaster,
 
         VolumeSound,

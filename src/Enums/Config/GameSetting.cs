@@ -5,9 +5,6 @@ namespace Assets.BelnoFen.Scripts.Enums.Config
     /// </summary>
     public enum GameSetting
     {
-        /// <summary>
-        /// Sole key, implicit value 0.
-        /// </summary>
         Input
     }
 }

@@ -5,9 +5,6 @@ namespace Assets.BelnoFen.Scripts.Enums.Config
     /// </summary>
     public enum VideoSetting
     {
-        /// <summary>
-        /// Implicit values 0 and 1 follow declaration order.
-        /// </summary>
         ScreenMode,
 
         RenderMode,

@@ -11,10 +11,6 @@ namespace Assets.BelnoFen.Scripts.Enums.Sounds
         // actions
         a_generic_move_01,
 
-        /// <summary>
-        /// Values are implicit from 0 in declaration order, so inserting or moving an entry shifts
-        /// every later value.
-        /// </summary>
         a_generic_jump_01,
 
         a_generic_shoot_01,
@@ -28,9 +24,6 @@ namespace Assets.BelnoFen.Scripts.Enums.Sounds
         // pickups
         d_food_pickup_01,
 
-        /// <summary>
-        /// Pickup entries continue the same numbering after the action entries without a gap.
-        /// </summary>
         d_gem_pickup_01,
 
         d_generic_pickup_01,
@@ -40,9 +33,6 @@ namespace Assets.BelnoFen.Scripts.Enums.Sounds
         // interaction
         d_generic_interaction_01,
 
-        /// <summary>
-        /// Interaction entries continue the numbering; the last entry gets 14.
-        /// </summary>
         d_jump_pad_01,
 
         d_spikes,

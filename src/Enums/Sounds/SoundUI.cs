@@ -8,9 +8,6 @@ namespace Assets.BelnoFen.Scripts.Enums.Sounds
     /// </summary>
     public enum SoundUI
     {
-        /// <summary>
-        /// Implicit values 0 to 6 in declaration order; inserting an entry shifts every later one.
-        /// </summary>
         MenuItemFocused,
 
         MenuItemPressed,

@@ -11,9 +11,6 @@ namespace Assets.BelnoFen.Scripts.Enums.Sounds
         // monsters
         a_ankilo_attack,
 
-        /// <summary>
-        /// Implicit values 0 to 4 in declaration order; inserting an entry renumbers later ones.
-        /// </summary>
         a_plesio_attack,
 
         a_raptor_attack,

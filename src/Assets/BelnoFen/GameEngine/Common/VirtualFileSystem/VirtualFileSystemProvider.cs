@@ -75,7 +75,7 @@ namespace Assets.BelnoFen.GameEngine.Common.VirtualFileSystem
         /// </summary>
         public static string NormalizePath(string path)
         {
-            return path.Replace('\\', '/').ToLowerInvariant();
+            return path.Replace('\\', PathCharSeparator).ToLowerInvariant();
         }
 
         public void Dispose()
@@ -181,10 +181,10 @@ namespace Assets.BelnoFen.GameEngine.Common.VirtualFileSystem
 
             return this.files.Where(f => f.Key.StartsWith(directoryPath, StringComparison.OrdinalIgnoreCase))
                              .Select(f => f.Key.Remove(0, directoryPathLength))
-                             .Where(f => f.IndexOf('/') > 0)
-                             .Select(f => f.Substring(0, f.IndexOf('/')))
+                             .Where(f => f.IndexOf(PathCharSeparator) > 0)
+                             .Select(f => f.Substring(0, f.IndexOf(PathCharSeparator)))
                              .Distinct()
-                             .Select(f => directoryPath + f + '/')
+                             .Select(f => directoryPath + f + PathCharSeparator)
                              .ToArray();
         }
 
@@ -389,7 +389,7 @@ namespace Assets.BelnoFen.GameEngine.Common.VirtualFileSystem
                     var key = NormalizePath(entry.Key);
                     // Name is taken after switching to the platform separator so Path.GetFileName
                     // splits the normalized key correctly.
-                    var virtualFile = new VirtualFile(Path.GetFileName(key.Replace('/', Path.DirectorySeparatorChar)),
+                    var virtualFile = new VirtualFile(Path.GetFileName(key.Replace(PathCharSeparator, Path.DirectorySeparatorChar)),
                                                       modName,
                                                       key,
                                                       entry.Size,
